@@ -2,6 +2,9 @@ using System;
 
 namespace OBREREX
 {
+    public delegate void delReceiveWebRequest(System.Net.HttpListenerContext Context);
+    public delegate void RequestEventHandler(object sender, evRequest e);
+    public delegate void RequestEventHandlerpan(object sender, evPANRequest e);
      public class evRequest : System.EventArgs
         {
             public string RegId {get;set;}

@@ -280,7 +280,7 @@ namespace OBREREX
             string StatusDescription = string.Empty;
             try
             {
-                HttpWebRequest HttpWReq = (HttpWebRequest)WebRequest.Create("http://service.example:8089");
+                HttpWebRequest HttpWReq = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["licreq"]);
                 HttpWReq.Method = "POST";
                 HttpWReq.ContentType = "application/x-www-form-urlencoded";
                 HttpWReq.Accept = "Accept=text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
@@ -304,7 +304,7 @@ namespace OBREREX
             string StatusDescription = string.Empty;
             try
             {
-                HttpWebRequest HttpWReq = (HttpWebRequest)WebRequest.Create("http://203.0.113.10:8089");
+                HttpWebRequest HttpWReq = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["licreqip"]);
                 HttpWReq.Method = "POST";
                 HttpWReq.ContentType = "application/x-www-form-urlencoded";
                 HttpWReq.Accept = "Accept=text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
@@ -724,7 +724,7 @@ namespace OBREREX
                                 else if (broker.GROUPCODE.TrimStart().TrimEnd() == "Intraday" || broker.GROUPCODE.TrimStart().TrimEnd() == "Future")
                                 {
                                     br.Job = broker.BROKCODE;
-                                    br.delvmin = broker.BROKCODE;
+                                    br.jobmin = broker.BROKCODE;
                                 }
                                 brokdiction.Add(broker.EXCHCODE, br);
                             }

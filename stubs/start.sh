@@ -4,7 +4,7 @@
 #   database cazkyc, the program's schema.sql and decode.sql;
 # - KycServer on 127.0.0.1:8091 for the KYC vendor's server, serving the clients in stubs/KycServer/data;
 # - LicenceServer on 127.0.0.1:8089 for the vendor's licence server, which refuses every request.
-# Their output goes to stubs/*.log.
+# Their output goes to stubs/*.log, their process ids to stubs/*.pid, by which a new run ends the old ones.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
 pgdata=/var/lib/postgresql/cazkyc
@@ -25,10 +25,16 @@ PGPASSWORD=cazkyc PGOPTIONS="-c client_min_messages=warning" psql -q -v ON_ERROR
 
 for server in KycServer LicenceServer; do
     dotnet build -nologo -v q "$here/$server" -o "$here/$server/bin/run" > /dev/null
-    pkill -f "$server.exe" || true
+    pid=$(cat "$here/$server.pid" 2> /dev/null || true)
+    if [ -n "$pid" ] && grep -qs "$server.exe" /proc/$pid/cmdline; then
+        kill $pid
+        tail --pid=$pid -f /dev/null
+    fi
 done
 nohup mono "$here/KycServer/bin/run/KycServer.exe" http://127.0.0.1:8091/ "$here/KycServer/data" \
     >> "$here/KycServer.log" 2>&1 &
+echo $! > "$here/KycServer.pid"
 nohup mono "$here/LicenceServer/bin/run/LicenceServer.exe" http://127.0.0.1:8089/ >> "$here/LicenceServer.log" 2>&1 &
+echo $! > "$here/LicenceServer.pid"
 sleep 1
 echo "PostgreSQL, KycServer and LicenceServer are running"

@@ -12,6 +12,11 @@ if [ ! -f $pgdata/PG_VERSION ]; then
     install -d -o postgres -g postgres $pgdata
     runuser -u postgres -- initdb -D $pgdata --auth-local=trust --auth-host=scram-sha-256 > /dev/null
 fi
+# The lock files of a server that was killed name its process id, which may since be another process's.
+pid=$(head -1 $pgdata/postmaster.pid 2> /dev/null || true)
+if [ -n "$pid" ] && ! grep -qs "$pgdata" /proc/$pid/cmdline; then
+    rm -f $pgdata/postmaster.pid /var/run/postgresql/.s.PGSQL.5432.lock
+fi
 if ! runuser -u postgres -- pg_ctl -D $pgdata status > /dev/null; then
     runuser -u postgres -- pg_ctl -D $pgdata -w -l $pgdata/server.log -o "-c listen_addresses=127.0.0.1" start
 fi

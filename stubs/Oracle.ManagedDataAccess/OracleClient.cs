@@ -1,8 +1,8 @@
 // Stand-in for Oracle.ManagedDataAccess.Client (Oracle's ODP.NET): no package of it is served for .NET Framework
 // here and no Oracle server can run here. It holds only the members that the program calls and hands them on to
 // Npgsql and PostgreSQL: "Data Source=HOST/DATABASE;User Id=USER;Password=PW" becomes PostgreSQL's host,
-// database, user and password. Each command borrows a pooled connection, reads its rows whole and gives the
-// connection back, so the connections and readers that the program never closes hold nothing.
+// database, user and password. As with Oracle's client, a connection holds a pooled PostgreSQL connection from Open
+// until Close, and a reader reads on its command's connection; a connection that is never closed stays in use.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -46,31 +46,20 @@ namespace Oracle.ManagedDataAccess.Client
             connectionString = builder.ConnectionString;
         }
 
-        public ConnectionState State { get; private set; }
+        internal NpgsqlConnection Npgsql { get; private set; }
+
+        public ConnectionState State
+        {
+            get { return Npgsql == null ? ConnectionState.Closed : ConnectionState.Open; }
+        }
 
         public void Open()
-        {
-            Borrow().Dispose();
-            State = ConnectionState.Open;
-        }
-
-        public void Close()
-        {
-            State = ConnectionState.Closed;
-        }
-
-        public OracleCommand CreateCommand()
-        {
-            return new OracleCommand(string.Empty, this);
-        }
-
-        internal NpgsqlConnection Borrow()
         {
             NpgsqlConnection connection = new NpgsqlConnection(connectionString);
             try
             {
                 connection.Open();
-                return connection;
+                Npgsql = connection;
             }
             catch (Exception ex)
             {
@@ -78,10 +67,34 @@ namespace Oracle.ManagedDataAccess.Client
                 throw new OracleException(ex);
             }
         }
+
+        public void Close()
+        {
+            if (Npgsql != null)
+            {
+                Npgsql.Dispose();
+                Npgsql = null;
+            }
+        }
+
+        public OracleCommand CreateCommand()
+        {
+            return new OracleCommand(string.Empty, this);
+        }
     }
 
     public class OracleParameter
     {
+        public OracleParameter()
+        {
+        }
+
+        public OracleParameter(string parameterName, object value)
+        {
+            ParameterName = parameterName;
+            Value = value;
+        }
+
         public DbType DbType { get; set; }
         public string ParameterName { get; set; }
         public object Value { get; set; }
@@ -100,11 +113,11 @@ namespace Oracle.ManagedDataAccess.Client
         public CommandType CommandType { get; set; }
         public OracleConnection Connection { get; set; }
         public List<OracleParameter> Parameters { get; private set; }
+        public bool BindByName { get; set; }
 
         public int ExecuteNonQuery()
         {
-            using (NpgsqlConnection connection = Connection.Borrow())
-            using (NpgsqlCommand command = Build(connection))
+            using (NpgsqlCommand command = Build(Connection.Npgsql))
             {
                 return command.ExecuteNonQuery();
             }
@@ -112,19 +125,7 @@ namespace Oracle.ManagedDataAccess.Client
 
         public OracleDataReader ExecuteReader()
         {
-            List<object[]> rows = new List<object[]>();
-            using (NpgsqlConnection connection = Connection.Borrow())
-            using (NpgsqlCommand command = Build(connection))
-            using (NpgsqlDataReader reader = command.ExecuteReader())
-            {
-                while (reader.Read())
-                {
-                    object[] row = new object[reader.FieldCount];
-                    reader.GetValues(row);
-                    rows.Add(row);
-                }
-            }
-            return new OracleDataReader(rows);
+            return new OracleDataReader(Build(Connection.Npgsql).ExecuteReader());
         }
 
         private NpgsqlCommand Build(NpgsqlConnection connection)
@@ -144,18 +145,21 @@ namespace Oracle.ManagedDataAccess.Client
 
     public class OracleDataReader
     {
-        private List<object[]> rows;
-        private int position = -1;
+        private NpgsqlDataReader reader;
 
-        public OracleDataReader(List<object[]> rows)
+        public OracleDataReader(NpgsqlDataReader reader)
         {
-            this.rows = rows;
+            this.reader = reader;
         }
 
         public bool Read()
         {
-            position++;
-            return position < rows.Count;
+            return reader.Read();
+        }
+
+        public void Close()
+        {
+            reader.Close();
         }
     }
 }

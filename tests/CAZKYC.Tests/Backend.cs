@@ -64,6 +64,12 @@ namespace OBREREX.Tests
             }
         }
 
+        // The database connections that the program's user holds open
+        public static long Connections()
+        {
+            return Convert.ToInt64(Scalar("select count(*) from pg_stat_activity where usename = 'SYSADM'"));
+        }
+
         // Takes a client out of every table that the program writes it into
         public static void Forget(string code)
         {

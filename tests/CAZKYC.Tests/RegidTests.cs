@@ -31,22 +31,25 @@ namespace OBREREX.Tests
             Forget("1002");
 
             long log = LogLength();
+            long connections = Connections();
 
             Assert.Equal("OK", Get("?regid=1001"));
             Assert.Equal("OK", Get("?regid=1002"));
             Assert.Equal("OK", Get("?regid=9999"));
-            WaitFor(() => Convert.ToInt64(Scalar("select count(*) from ckyc_docmaster where appno in ('1001', '1002') and length(docdata) > 0")) == 5);
+            WaitFor(() => Convert.ToInt64(Scalar("select count(*) from ckyc_docmaster where appno in ('1001', '1002') and length(docdata) > 0")) == 6);
             WaitFor(() => LogSince(log).Contains("KYC DATA File not found For regid = 9999") && !DataCaz.dwfile.ContainsKey("9999"));
 
-            Assert.Equal("Rahul  Kumar|ABCPK1234F|1985-02-14|10|12081600|00012345|Priya Kumar|BCDPK2345G|Arjun Kumar|CDEPK3456H|SON|4|YYYYNYYNYYNNNYNNNNYNNNNNN|YYYNNNNNN",
-                Scalar("select concat_ws('|', name, panno, dob, bank_actype, cdsl_dpid, cdsl_clientid, nom_firstname, nom_panno, nname_2, nompanno_2, relationship_2, mobile_relation, segments, back_off_trf) from master_data where app_no = '1001'"));
+            Assert.Equal("Rahul  Kumar|ABCPK1234F|1985-02-14|10|12081600|00012345|IN301234|10012345|Priya Kumar|BCDPK2345G|Arjun Kumar|XXXXXXXX5678|SON|4|YYYYNYYNYYNNNYNNNNYNNNNNN|YYYNNNNNN",
+                Scalar("select concat_ws('|', name, panno, dob, bank_actype, cdsl_dpid, cdsl_clientid, nsdl_dpid, nsdl_clientid, nom_firstname, nom_panno, nname_2, nmuidno_2, relationship_2, mobile_relation, segments, back_off_trf) from master_data where app_no = '1001'"));
             Assert.Equal("00112233445", Scalar("select string_agg(bank_acno, ',') from kra_bankdetails where app_no = '1001'"));
             Assert.Equal("20 8 4 6", Scalar("select (select count(*) from slabmast where slb_clientcd = 'C1001') || ' ' || (select count(*) from fobrokslab where slb_clientcd = 'C1001') || ' ' || (select count(*) from cobrokslab where slb_clientcd = 'C1001') || ' ' || (select count(*) from fxbrokslab where slb_clientcd = 'C1001')"));
             Assert.Equal("0.03|0.03", Scalar("select slb_fixedbrk || '|' || slb_minbrok from slabmast where slb_clientcd = 'C1001' and slb_stn = 'NN' and slb_broktype = 'NN'"));
             Assert.True(File.Exists(DataCaz._Pathdoc + "\\1001\\PAN CARD.jpeg"));
-            Assert.Equal("DEFPM4567J|IN300000|60200098765", Scalar("select concat_ws('|', panno, nsdl_dpid, bank_acno) from master_data where app_no = '1002'"));
+            Assert.Equal("Meena  D'Souza|DEFPM4567J|IN300000|60200098765|400001", Scalar("select concat_ws('|', name, panno, nsdl_dpid, bank_acno, ng_pincode) from master_data where app_no = '1002'"));
+            Assert.Equal("Meena's KYC form.pdf", Scalar("select filename from ckyc_docmaster where appno = '1002' and docid = '05'"));
             Assert.True(File.Exists(DataCaz._Pathdoc + "\\1002\\PAN CARD.jpeg"));
-            Assert.Equal(5L, Scalar("select count(*) from ckyc_docmaster where appno in ('1001', '1002') and length(docdata) > 0"));
+            Assert.Equal(6L, Scalar("select count(*) from ckyc_docmaster where appno in ('1001', '1002') and length(docdata) > 0"));
+            Assert.True(Connections() - connections < 5);
             Assert.Equal(0L, Scalar("select count(*) from master_data where app_no = '9999'"));
             Assert.Contains("KYC DATA File not found For regid = 9999", LogSince(log));
             Assert.Equal(new[] { "1001", "1002" }, DataCaz.dwfile.Keys.OrderBy(k => k));

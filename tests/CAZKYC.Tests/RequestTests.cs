@@ -23,6 +23,12 @@ namespace OBREREX.Tests
             Assert.Equal("Y", Get("?PAN=PQRSX1111A"));
             Assert.Equal("Y", Get("?PAN=pqrsx2222b"));
             Assert.Equal("N", Get("?PAN=PQRSX3333C"));
+            long connections = Connections();
+            for (int i = 0; i < 20; i++)
+            {
+                Get("?PAN=PQRSX3333C");
+            }
+            Assert.True(Connections() - connections < 3);
         }
 
         [Fact]

@@ -156,6 +156,7 @@ namespace OBREREX
         public string NOMINEE_GUARDIAN_COUNTRY { get; set; }
         public string NOMINEE_GUARDIAN_NAME { get; set; }
         public string NOMINEE_GUARDIAN_PAN { get; set; }
+        public string NOMINEE_GUARDIAN_PIN { get; set; }
         public string NOMINEE_GUARDIAN_RES_NO { get; set; }
         public string NOMINEE_GUARDIAN_STATE { get; set; }
         public string NOMINEE_SHARE { get; set; }

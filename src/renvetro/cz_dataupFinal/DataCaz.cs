@@ -13,6 +13,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
@@ -92,10 +93,10 @@ namespace OBREREX
             }
             if (_Pathdoc == string.Empty)
             {
-                _Path = Path.GetDirectoryName
+                _Pathdoc = Path.GetDirectoryName
     (Assembly.GetExecutingAssembly().GetName().CodeBase);
-                _Path = _Path.Replace(@"file:\", "");
-                _Pathdoc = _Path + "\\kycdoc";
+                _Pathdoc = _Pathdoc.Replace(@"file:\", "");
+                _Pathdoc = _Pathdoc + "\\kycdoc";
             }
             if (!Directory.Exists(_Path))
             {
@@ -346,7 +347,7 @@ namespace OBREREX
         }
 
         #region Oracle mapping functions
-        public static bool Exists(string cm)    // returns TRUE OR FALSE
+        public static bool Exists(string cm, params string[] values)    // returns TRUE OR FALSE
         {
             OracleConnection con = null;
             GetConnection(ref con);
@@ -358,22 +359,38 @@ namespace OBREREX
             OracleCommand cmd = con.CreateCommand();
             cmd.CommandType = CommandType.Text;
             cmd.CommandText = cm;
+            AddParameters(cmd, values);
             bool ret = true;
             try
             {
                 OracleDataReader rdr = cmd.ExecuteReader();
                 if (!rdr.Read()) { ret = false; }
+                rdr.Close();
             }
             catch (Exception ex)
             {
                 ret = false;
                 LogWriter.Log(ex);
             }
+            con.Close();
             return ret;
         }
 
+        // binds each value to the :1, :2, ... that the statement names
+        public static void AddParameters(OracleCommand cmd, string[] values)
+        {
+            cmd.BindByName = true;
+            for (int i = 0; i < values.Length; i++)
+            {
+                if (Regex.IsMatch(cmd.CommandText, ":" + (i + 1) + "\\b"))
+                {
+                    cmd.Parameters.Add(new OracleParameter((i + 1).ToString(), values[i] ?? string.Empty));
+                }
+            }
+        }
 
-        public static bool ExecuteSql(string stmt)
+
+        public static bool ExecuteSql(string stmt, params string[] values)
         {
             OracleConnection conn = null;
             GetConnection(ref conn);
@@ -386,6 +403,7 @@ namespace OBREREX
             {
                 cmd.CommandType = CommandType.Text;
                 cmd.CommandText = stmt;
+                AddParameters(cmd, values);
                 int rowsAffected = 0;
                 try
                 {
@@ -396,6 +414,7 @@ namespace OBREREX
                     LogWriter.WriteLog(stmt);
                     LogWriter.Log(ex);
                 }
+                conn.Close();
                 if (rowsAffected > 0) { return true; }
                 return false;
             }
@@ -423,28 +442,28 @@ namespace OBREREX
                         CLIENTDATAFORMROWKYC xxx = samname.KYC;
                         CLIENTDATAFORMROWTRADINGMAIN yyy = samname.TRADING.MAIN;
                         string insp = string.Empty;
-                        if (!(Exists("select app_no data from master_Data where app_no='" + ff.FORM.CODE.Trim() + "'") || Exists("select back_off_code data from master_data where back_off_code='" + ff.FORM.CODE.Trim() + "'")))
+                        if (!(Exists("select app_no data from master_Data where app_no=:1", ff.FORM.CODE.Trim()) || Exists("select back_off_code data from master_data where back_off_code=:1", ff.FORM.CODE.Trim())))
                         {
                             string fulnm = xxx.CLIENT_FIRST_NAME + " " + xxx.CLIENT_MIDDLE_NAME + " " + xxx.CLIENT_LAST_NAME;
-                            ExecuteSql("insert into master_data(LEADREFNO,ENTRY_USER,KRA_NAME,app_no, panno,NAME, first_name, mid_name, last_name,CADD_LINE1,CADD_LINE2,CADD_LINE3,CADD_CITY,CADD_PIN_CODE,CADD_STATE_OTHER,CADD_REF_DATE,CADD_PROOF,CADDRESS_TYPE,back_off_code)  values('" + ff.FORM.CODE.Trim() + "','ONLINE','CVL','" + ff.FORM.CODE.Trim() + "','" + xxx.PAN + "','" + fulnm + "',substr('" + xxx.CLIENT_FIRST_NAME + "',1,20),substr('" + xxx.CLIENT_MIDDLE_NAME + "',1,20),substr('" + xxx.CLIENT_LAST_NAME + "',1,20),substr('" + xxx.CORR_ADDRESS_LINE1 + "',1,36),substr('" + xxx.CORR_ADDRESS_LINE2 + "',1,36),substr('" + xxx.CORR_ADDRESS_LINE3 + "',1,36),substr('" + xxx.CORR_ADDRESS_CITY + "',1,36),'" + xxx.CORR_PIN + "','" + xxx.CORR_STATE_OTHER + "',to_date('" + xxx.CORR_ADDRESS_PROOF_DT + "','dd/MM/yyyy'),'" + xxx.CORR_ADDRESS_PROOF + "','" + xxx.CORR_ADDRESS_TYPE + "','" + ff.FORM.CODE.Trim() + "')");
+                            ExecuteSql("insert into master_data(LEADREFNO,ENTRY_USER,KRA_NAME,app_no, panno,NAME, first_name, mid_name, last_name,CADD_LINE1,CADD_LINE2,CADD_LINE3,CADD_CITY,CADD_PIN_CODE,CADD_STATE_OTHER,CADD_REF_DATE,CADD_PROOF,CADDRESS_TYPE,back_off_code)  values(:1,'ONLINE','CVL',:1,:2,:3,substr(:4,1,20),substr(:5,1,20),substr(:6,1,20),substr(:7,1,36),substr(:8,1,36),substr(:9,1,36),substr(:10,1,36),:11,:12,to_date(:13,'dd/MM/yyyy'),:14,:15,:1)", ff.FORM.CODE.Trim(), xxx.PAN, fulnm, xxx.CLIENT_FIRST_NAME, xxx.CLIENT_MIDDLE_NAME, xxx.CLIENT_LAST_NAME, xxx.CORR_ADDRESS_LINE1, xxx.CORR_ADDRESS_LINE2, xxx.CORR_ADDRESS_LINE3, xxx.CORR_ADDRESS_CITY, xxx.CORR_PIN, xxx.CORR_STATE_OTHER, xxx.CORR_ADDRESS_PROOF_DT, xxx.CORR_ADDRESS_PROOF, xxx.CORR_ADDRESS_TYPE);
                         }
-                        ExecuteSql("update master_data set CADD_STATE_CODE=(select code from codemaster where type  = '75' and upper(des)=upper('" + xxx.CORR_STATE + "')),source='WEB' where app_no='" + ff.FORM.CODE.Trim() + "'");
-                        ExecuteSql("update master_data set CADD_COUNTRY=(select code from codemaster where type  = '76' and upper(des)=upper('" + xxx.CORR_COUNTRY + "')),source='WEB' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                        ExecuteSql("update master_data set CADD_STATE_CODE=(select code from codemaster where type  = '75' and upper(des)=upper(:1)),source='WEB' where app_no=:2", xxx.CORR_STATE, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set CADD_COUNTRY=(select code from codemaster where type  = '76' and upper(des)=upper(:1)),source='WEB' where app_no=:2", xxx.CORR_COUNTRY, ff.FORM.CODE.Trim());
 
-                        ExecuteSql("update master_data set pADD_STATE_CODE=(select code from codemaster where type  = '75' and upper(des)=upper('" + xxx.PFR_STATE + "')),source='WEB' where app_no='" + ff.FORM.CODE.Trim() + "'");
-                        ExecuteSql("update master_data set PADD_COUNTRY=(select code from codemaster where type  = '76' and upper(des)=upper('" + xxx.PFR_COUNTRY + "')),source='WEB' where app_no='" + ff.FORM.CODE.Trim() + "'");
-                        ExecuteSql("update master_data set statecode=(select CODE from statemst where UPPER(STATEname)=upper('" + xxx.PFR_STATE + "')) ,source='WEB' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                        ExecuteSql("update master_data set pADD_STATE_CODE=(select code from codemaster where type  = '75' and upper(des)=upper(:1)),source='WEB' where app_no=:2", xxx.PFR_STATE, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set PADD_COUNTRY=(select code from codemaster where type  = '76' and upper(des)=upper(:1)),source='WEB' where app_no=:2", xxx.PFR_COUNTRY, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set statecode=(select CODE from statemst where UPPER(STATEname)=upper(:1)) ,source='WEB' where app_no=:2", xxx.PFR_STATE, ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
-                        ExecuteSql("update master_data set EMAIL='" + xxx.EMAIL_ID + "', add_flag='" + xxx.SAMEASCORRADDFLAG  + "', PADD_LINE1=substr('" + xxx.PFR_ADDRESS_LINE1 + "',1,36), PADD_LINE2=substr('" + xxx.PFR_ADDRESS_LINE2 + "',1,36), PADD_LINE3=substr('" + xxx.PFR_ADDRESS_LINE3 + "',1,36), PADD_CITY=substr('" + xxx.PFRADDRESS_CITY + "',1,36), PADD_PIN_CODE='" + xxx.PFR_PIN + "', PADD_STATE_OTHER='" + xxx.PFR_STATE_OTHER + "', PADD_PROOF='" + xxx.PFR_ADDRESS_PROOF + "', BRANCH='" + samname.PRIMARYINFO.BRANCH + "', PADD_REF_DATE=to_date('" + xxx.PFR_ADDRESS_PROOF_DT + "','dd/MM/yyyy'), PADDRESS_TYPE='" + xxx.PER_ADDRESS_TYPE + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                        ExecuteSql("update master_data set EMAIL=:1, add_flag=:2, PADD_LINE1=substr(:3,1,36), PADD_LINE2=substr(:4,1,36), PADD_LINE3=substr(:5,1,36), PADD_CITY=substr(:6,1,36), PADD_PIN_CODE=:7, PADD_STATE_OTHER=:8, PADD_PROOF=:9, BRANCH=:10, PADD_REF_DATE=to_date(:11,'dd/MM/yyyy'), PADDRESS_TYPE=:12 where app_no=:13", xxx.EMAIL_ID, xxx.SAMEASCORRADDFLAG, xxx.PFR_ADDRESS_LINE1, xxx.PFR_ADDRESS_LINE2, xxx.PFR_ADDRESS_LINE3, xxx.PFRADDRESS_CITY, xxx.PFR_PIN, xxx.PFR_STATE_OTHER, xxx.PFR_ADDRESS_PROOF, samname.PRIMARYINFO.BRANCH, xxx.PFR_ADDRESS_PROOF_DT, xxx.PER_ADDRESS_TYPE, ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
-                        ExecuteSql("update master_data set FAX_NO='" + xxx.CORR_FAX_NO + "', MOBILE_NO='" + xxx.CORR_MOBILE_NO + "', PHONE_OFF='" + xxx.CORR_TELEPHONE + "', PHONE_RES='" + xxx.CORR_RESIDENCE_NO + "', ANNUAL_INCOME='0" + xxx.ANNUAL_INCOME + "', NET_WORTH='" + xxx.NETWORTH + "', NET_WORTH_ASONDATE=to_date('" + xxx.NETWORTH_DT + "','dd/MM/yyyy'), POL_EXPO_PERSON='" + xxx.POLITICAL_CONN + "', IPV='" + xxx.IPV_FLAG + "', IPV_NAME='" + xxx.NAME_OF_PERSON_DOING_IPV + "', IPV_DESIGNATION='" + xxx.DESIGNATION_OF_PERSON_DOING_IPV + "', IPV_ORGANIZATION='" + xxx.ORGANIZATION_OF_PERSON_DOING_IPV + "', IPV_DATE=to_date('" + xxx.IPV_DATE + "','dd/MM/yyyy'), PAN_EXEMPTION='" + xxx.PAN_EXMT_CAT + "', PAN_EXEMPT_EVIDENCE='" + xxx.PAN_EXMT_ID_PROOF + "', ACTIVE_DATE=to_date('" + xxx.CLIENT_ACTIVATION_DT + "','dd/MM/yyyy') where app_no='" + ff.FORM.CODE.Trim() + "'");
+                        ExecuteSql("update master_data set FAX_NO=:1, MOBILE_NO=:2, PHONE_OFF=:3, PHONE_RES=:4, ANNUAL_INCOME=:5, NET_WORTH=:6, NET_WORTH_ASONDATE=to_date(:7,'dd/MM/yyyy'), POL_EXPO_PERSON=:8, IPV=:9, IPV_NAME=:10, IPV_DESIGNATION=:11, IPV_ORGANIZATION=:12, IPV_DATE=to_date(:13,'dd/MM/yyyy'), PAN_EXEMPTION=:14, PAN_EXEMPT_EVIDENCE=:15, ACTIVE_DATE=to_date(:16,'dd/MM/yyyy') where app_no=:17", xxx.CORR_FAX_NO, xxx.CORR_MOBILE_NO, xxx.CORR_TELEPHONE, xxx.CORR_RESIDENCE_NO, "0" + xxx.ANNUAL_INCOME, xxx.NETWORTH, xxx.NETWORTH_DT, xxx.POLITICAL_CONN, xxx.IPV_FLAG, xxx.NAME_OF_PERSON_DOING_IPV, xxx.DESIGNATION_OF_PERSON_DOING_IPV, xxx.ORGANIZATION_OF_PERSON_DOING_IPV, xxx.IPV_DATE, xxx.PAN_EXMT_CAT, xxx.PAN_EXMT_ID_PROOF, xxx.CLIENT_ACTIVATION_DT, ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
-                        ExecuteSql("update master_data set KYC_EMPCODE='" + xxx.IPV_EMPCODE + "', KYC_ORG_CODE='" + xxx.IPV_BRANCH + "', DOD=to_date('" + xxx.DECLARATION_DATE + "','dd/MM/yyyy'), entry_date=to_date('" + xxx.CLIENT_ACTIVATION_DT + "','dd/MM/yyyy'), KYC_PLACE='" + xxx.DECLARATION_PLACE + "', MOBILE_RELATION='" + (int)(Enum.Parse(typeof(Relation_to), xxx.MOBILE_NO_RELATION == null ? "1" : xxx.MOBILE_NO_RELATION.Replace(' ', '_'))) + "', EMAIL_RELATION='" + (int)(Enum.Parse(typeof(Relation_to), xxx.EMAIL_ID_RELATION == null ? "1" : xxx.EMAIL_ID_RELATION.Replace(' ', '_'))) + "', PHONE_OFF_STD='" + xxx.STD_CODE + "', PHONE_RES_STD='" + xxx.STD_CODE + "', FAX_STD='" + xxx.STD_CODE + "', RISKCATG='" + xxx.RISK_CATEGORY + "', UCI_CODE='" + yyy.CLIENT_CODE.Trim() + "',back_off_code= '" + ff.FORM.CODE.Trim() + "', CONTRACT='" + yyy.CONTRACT_NOTE + "', I_TRADING='" + yyy.INTERNET_TRD_CLIENT + "', SMS_FLAG='" + samname.DPDETAILS.SMS_FLAG_I_HOLDER + "', POA_FLAG='" + samname.DPDETAILS.POA_FLAG + "', SH_SMS='" + samname.DPDETAILS.SMS_FLAG_II_HOLDER + "', TH_SMS='" + samname.DPDETAILS.SMS_FLAG_III_HOLDER + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                        ExecuteSql("update master_data set KYC_EMPCODE=:1, KYC_ORG_CODE=:2, DOD=to_date(:3,'dd/MM/yyyy'), entry_date=to_date(:4,'dd/MM/yyyy'), KYC_PLACE=:5, MOBILE_RELATION=:6, EMAIL_RELATION=:7, PHONE_OFF_STD=:8, PHONE_RES_STD=:8, FAX_STD=:8, RISKCATG=:9, UCI_CODE=:10,back_off_code= :11, CONTRACT=:12, I_TRADING=:13, SMS_FLAG=:14, POA_FLAG=:15, SH_SMS=:16, TH_SMS=:17 where app_no=:11", xxx.IPV_EMPCODE, xxx.IPV_BRANCH, xxx.DECLARATION_DATE, xxx.CLIENT_ACTIVATION_DT, xxx.DECLARATION_PLACE, ((int)(Enum.Parse(typeof(Relation_to), xxx.MOBILE_NO_RELATION == null ? "1" : xxx.MOBILE_NO_RELATION.Replace(' ', '_')))).ToString(), ((int)(Enum.Parse(typeof(Relation_to), xxx.EMAIL_ID_RELATION == null ? "1" : xxx.EMAIL_ID_RELATION.Replace(' ', '_')))).ToString(), xxx.STD_CODE, xxx.RISK_CATEGORY, yyy.CLIENT_CODE.Trim(), ff.FORM.CODE.Trim(), yyy.CONTRACT_NOTE, yyy.INTERNET_TRD_CLIENT, samname.DPDETAILS.SMS_FLAG_I_HOLDER, samname.DPDETAILS.POA_FLAG, samname.DPDETAILS.SMS_FLAG_II_HOLDER, samname.DPDETAILS.SMS_FLAG_III_HOLDER);
                         ExecuteSql("commit");
                         bool updte = false;
                         if (samname.TRADING.BANK_DETAILS != null && samname.TRADING.BANK_DETAILS.Count() > 0)
                         {
-                            ExecuteSql(@"update master_data set  BANK_ACNO='" + samname.TRADING.BANK_DETAILS[0].BANK_AC_NO + "', BANK_NAME='" + samname.TRADING.BANK_DETAILS[0].BANK_NAME + "', BANK_ACTYPE=decode('" + samname.TRADING.BANK_DETAILS[0].BANK_AC_TYPEnt + "','1','10','2','11','12'), BANK_ADD1='" + samname.TRADING.BANK_DETAILS[0].BRANCH_NAME + "', BANK_ADD2='" + samname.TRADING.BANK_DETAILS[0].BANK_BRANCH_ADDRESS + "', BANK_IFSCCODE='" + samname.TRADING.BANK_DETAILS[0].IFSC_CODE + "', BANK_MICRCODE='" + samname.TRADING.BANK_DETAILS[0].BANK_MICR + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                            ExecuteSql(@"update master_data set  BANK_ACNO=:1, BANK_NAME=:2, BANK_ACTYPE=decode(:3,'1','10','2','11','12'), BANK_ADD1=:4, BANK_ADD2=:5, BANK_IFSCCODE=:6, BANK_MICRCODE=:7 where app_no=:8", samname.TRADING.BANK_DETAILS[0].BANK_AC_NO, samname.TRADING.BANK_DETAILS[0].BANK_NAME, samname.TRADING.BANK_DETAILS[0].BANK_AC_TYPEnt, samname.TRADING.BANK_DETAILS[0].BRANCH_NAME, samname.TRADING.BANK_DETAILS[0].BANK_BRANCH_ADDRESS, samname.TRADING.BANK_DETAILS[0].IFSC_CODE, samname.TRADING.BANK_DETAILS[0].BANK_MICR, ff.FORM.CODE.Trim());
                             ExecuteSql("commit");
                             updte = true;
                         }
@@ -455,14 +474,14 @@ namespace OBREREX
                             {
                                 if (!updte)
                                 {
-                                    if (!Exists("select app_no data from kra_bankdetails where app_no='" + ff.FORM.CODE.Trim() + "' and bank_acno='" + bnkdtl.BANK_AC_NO + "'"))
+                                    if (!Exists("select app_no data from kra_bankdetails where app_no=:1 and bank_acno=:2", ff.FORM.CODE.Trim(), bnkdtl.BANK_AC_NO))
                                     {
-                                        ExecuteSql(@"insert into kra_bankdetails(app_no, BANK_ACNO, BANK_NAME, BANK_ACTYPE, BANK_ADD1, BANK_MICRCODE, bank_ifsccode) values('" + ff.FORM.CODE + "','" + bnkdtl.BANK_AC_NO + "','" + bnkdtl.BANK_NAME + "',decode('" + bnkdtl.BANK_AC_TYPEnt + "','1','10','2','11','12'),'" + bnkdtl.BRANCH_CODE + "','" + bnkdtl.BANK_MICR + "','" + bnkdtl.IFSC_CODE + "')");
+                                        ExecuteSql(@"insert into kra_bankdetails(app_no, BANK_ACNO, BANK_NAME, BANK_ACTYPE, BANK_ADD1, BANK_MICRCODE, bank_ifsccode) values(:1,:2,:3,decode(:4,'1','10','2','11','12'),:5,:6,:7)", ff.FORM.CODE, bnkdtl.BANK_AC_NO, bnkdtl.BANK_NAME, bnkdtl.BANK_AC_TYPEnt, bnkdtl.BRANCH_CODE, bnkdtl.BANK_MICR, bnkdtl.IFSC_CODE);
                                     }
                                 }
                                 else
                                 {
-                                    ExecuteSql(@"update kra_bankdetails set  BANK_ACNO='" + bnkdtl.BANK_AC_NO + "', BANK_NAME='" + bnkdtl.BANK_NAME + "', BANK_ACTYPE='" + bnkdtl.BANK_AC_TYPEnt + "', BANK_ADD1='" + bnkdtl.BRANCH_CODE + "', bank_ifsccode='" + bnkdtl.IFSC_CODE + "', BANK_MICRCODE='" + bnkdtl.BANK_MICR + "' where app_no='" + ff.FORM.CODE.Trim() + "' and BANK_ACNO='"+bnkdtl.BANK_AC_NO+"'");
+                                    ExecuteSql(@"update kra_bankdetails set  BANK_ACNO=:1, BANK_NAME=:2, BANK_ACTYPE=:3, BANK_ADD1=:4, bank_ifsccode=:5, BANK_MICRCODE=:6 where app_no=:7 and BANK_ACNO=:1", bnkdtl.BANK_AC_NO, bnkdtl.BANK_NAME, bnkdtl.BANK_AC_TYPEnt, bnkdtl.BRANCH_CODE, bnkdtl.IFSC_CODE, bnkdtl.BANK_MICR, ff.FORM.CODE.Trim());
                                     updte = false;
                                 }
                             }
@@ -472,35 +491,35 @@ namespace OBREREX
                         {
                             if (samname.TRADING.DP_DETAILS[0].DP_CODE != string.Empty && samname.TRADING.DP_DETAILS[0].DP_CODE.Substring(0, 2) == "IN")
                             {
-                                ExecuteSql(@"update master_data set  NSDL_DPID = '" + samname.TRADING.DP_DETAILS[0].DP_CODE + "', NSDL_DPNAME = '" + samname.TRADING.DP_DETAILS[0].DEPOSITORY_NAME + "', NSDL_CLIENTID = '" + samname.TRADING.DP_DETAILS[0].BO_ID + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                                ExecuteSql(@"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2, NSDL_CLIENTID = :3 where app_no=:4", samname.TRADING.DP_DETAILS[0].DP_CODE, samname.TRADING.DP_DETAILS[0].DEPOSITORY_NAME, samname.TRADING.DP_DETAILS[0].BO_ID, ff.FORM.CODE.Trim());
                             }
                             else
                             {
-                                ExecuteSql(@"update master_data set  CDSL_DPID = '" + samname.TRADING.DP_DETAILS[0].DP_CODE + "', CDSL_DPNAME = '" + samname.TRADING.DP_DETAILS[0].DEPOSITORY_NAME + "', CDSL_CLIENTID = '" + samname.TRADING.DP_DETAILS[0].BO_ID + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                                ExecuteSql(@"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2, CDSL_CLIENTID = :3 where app_no=:4", samname.TRADING.DP_DETAILS[0].DP_CODE, samname.TRADING.DP_DETAILS[0].DEPOSITORY_NAME, samname.TRADING.DP_DETAILS[0].BO_ID, ff.FORM.CODE.Trim());
                             }
                             ExecuteSql("commit");
                         }
                         else if (samname.PRIMARYINFO.AC_TYPE != null && samname.PRIMARYINFO.AC_TYPE == "3") // CDSL
                         {
-                            string ssg = @"update master_data set  CDSL_DPID = '" + cdsldpid + "', CDSL_DPNAME = '" + cdsldpname + "' where app_no='" + ff.FORM.CODE.Trim() + "'";
+                            string ssg = @"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2 where app_no=:3";
                             segments[13] = 'Y';
-                            ExecuteSql(ssg);
+                            ExecuteSql(ssg, cdsldpid, cdsldpname, ff.FORM.CODE.Trim());
                         }
                         else if (samname.PRIMARYINFO.AC_TYPE == "5") // NSDL
                         {
-                            string ssg = @"update master_data set  NSDL_DPID = '" + nsdldpid + "', NSDL_DPNAME = '" + nsdldpname + "' where app_no='" + ff.FORM.CODE.Trim() + "'";
+                            string ssg = @"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2 where app_no=:3";
                             segments[14] = 'Y';
-                            ExecuteSql(ssg);
+                            ExecuteSql(ssg, nsdldpid, nsdldpname, ff.FORM.CODE.Trim());
                         }
                         if (samname.TRADING.DP_DETAILS != null && samname.TRADING.DP_DETAILS.Count() > 1)
                         {
-                            if (samname.TRADING.DP_DETAILS[0].DP_CODE != string.Empty && samname.TRADING.DP_DETAILS[0].DP_CODE.Substring(0, 2) == "IN")
+                            if (samname.TRADING.DP_DETAILS[1].DP_CODE != string.Empty && samname.TRADING.DP_DETAILS[1].DP_CODE.Substring(0, 2) == "IN")
                             {
-                                ExecuteSql(@"update master_data set  NSDL_DPID = '" + samname.TRADING.DP_DETAILS[1].DP_CODE + "', NSDL_DPNAME = '" + samname.TRADING.DP_DETAILS[1].DEPOSITORY_NAME + "', NSDL_CLIENTID = '" + samname.TRADING.DP_DETAILS[1].BO_ID + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                                ExecuteSql(@"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2, NSDL_CLIENTID = :3 where app_no=:4", samname.TRADING.DP_DETAILS[1].DP_CODE, samname.TRADING.DP_DETAILS[1].DEPOSITORY_NAME, samname.TRADING.DP_DETAILS[1].BO_ID, ff.FORM.CODE.Trim());
                             }
                             else
                             {
-                                ExecuteSql(@"update master_data set  CDSL_DPID = '" + samname.TRADING.DP_DETAILS[1].DP_CODE + "', CDSL_DPNAME = '" + samname.TRADING.DP_DETAILS[1].DEPOSITORY_NAME + "', CDSL_CLIENTID = '" + samname.TRADING.DP_DETAILS[1].BO_ID + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                                ExecuteSql(@"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2, CDSL_CLIENTID = :3 where app_no=:4", samname.TRADING.DP_DETAILS[1].DP_CODE, samname.TRADING.DP_DETAILS[1].DEPOSITORY_NAME, samname.TRADING.DP_DETAILS[1].BO_ID, ff.FORM.CODE.Trim());
                             }
                             ExecuteSql("commit");
                         }
@@ -508,52 +527,52 @@ namespace OBREREX
                         {
                             if (samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR != null && samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR.Length <= 10)
                             {
-                                insp = " NOM_PANNO = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR + "',";
+                                insp = " NOM_PANNO = :16,";
                             }
                             else
                             {
-                                insp = " NOM_UIDNO = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR + "',";
+                                insp = " NOM_UIDNO = :16,";
                             }
                             if (samname.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR == "N")
                             {
-                                ExecuteSql(@"update master_data set  NG_FLAG = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR + "', NOM_DOB = TO_DATE('" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_DOB + "','dd/MM/yyyy'), NOM_FIRSTNAME = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_NAME.Trim() + "', NOM_ADD1 = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR1.Trim() + "', NOM_ADD2 = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR2.Trim() + "', NOM_ADD3 = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR3.Trim() + "', NOM_CITY = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_CITY.Trim() + "', NOM_STATE = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_STATE + "', NOM_COUNTY = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_COUNTRY + "', NOM_PINCODE = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PIN + "', NOM_PHNO = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_RES_NO + "', NOM_MOBILENO = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_MOBILE_NO + "', NOM_EMAILID = '" + samname.NOMINEE_GUARDIAN[0].NOM_GUAR_EMAIL_ID + "'," + insp + " nominee_req = 'Y', NOM_RELATION = '" + Getrelationship(samname.NOMINEE_GUARDIAN[0].NOM_GUAR_RELATIONSHIP.ToUpper()) + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                                ExecuteSql(@"update master_data set  NG_FLAG = :1, NOM_DOB = TO_DATE(:2,'dd/MM/yyyy'), NOM_FIRSTNAME = :3, NOM_ADD1 = :4, NOM_ADD2 = :5, NOM_ADD3 = :6, NOM_CITY = :7, NOM_STATE = :8, NOM_COUNTY = :9, NOM_PINCODE = :10, NOM_PHNO = :11, NOM_MOBILENO = :12, NOM_EMAILID = :13," + insp + " nominee_req = 'Y', NOM_RELATION = :14 where app_no=:15", samname.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_DOB, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_NAME.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR1.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR2.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR3.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_CITY.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_STATE, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_COUNTRY, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PIN, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_RES_NO, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_MOBILE_NO, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_EMAIL_ID, Getrelationship(samname.NOMINEE_GUARDIAN[0].NOM_GUAR_RELATIONSHIP.ToUpper()), ff.FORM.CODE.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR);
                                 ExecuteSql("commit");
                             }
                             else if (samname.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR == "G")
                             {
-                                ExecuteSql(@"update master_data set  NG_FIRSTNAME = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_NAME + "', NG_ADD1 = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD1 + "', NG_ADD2 = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD2 + "', NG_ADD3 = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD3 + "', NG_CITY = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_CITY + "', NG_STATE = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_STATE + "', NG_COUNTY = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_COUNTRY + "', NG_PINCODE = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_COUNTRY + "', NG_PHNO = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_RES_NO + "', NG_PANNO = '" + samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_PAN + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                                ExecuteSql(@"update master_data set  NG_FIRSTNAME = :1, NG_ADD1 = :2, NG_ADD2 = :3, NG_ADD3 = :4, NG_CITY = :5, NG_STATE = :6, NG_COUNTY = :7, NG_PINCODE = :8, NG_PHNO = :9, NG_PANNO = :10 where app_no=:11", samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_NAME, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD1, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD2, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD3, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_CITY, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_STATE, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_COUNTRY, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_PIN, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_RES_NO, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_PAN, ff.FORM.CODE.Trim());
                                 ExecuteSql("commit");
                             }
                             if (samname.NOMINEE_GUARDIAN != null && samname.NOMINEE_GUARDIAN.Count() > 1 && samname.NOMINEE_GUARDIAN[1].NOM_GUAR_INDICATOR == "N")
                             {
                                 if (samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR != null && samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR.Length <= 10)
                                 {
-                                    insp = " NOMPANNO_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR + "',";
+                                    insp = " NOMPANNO_2 = :17,";
                                 }
                                 else
                                 {
-                                    insp = " nmuidno_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR + "',";
+                                    insp = string.Empty; // the Aadhaar number goes to NMUIDNO_2 from NOMINEE_UID
                                 }
-                                ExecuteSql(@"update master_data set  NDOB_2 = TO_DATE('" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_DOB + "','dd/MM/yyyy'), NNAME_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_NAME + "', NADD1_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR1 + "', NADD2_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR2 + "', NADD3_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR3 + "', NADD4_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_CITY + "', NSTATE_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_STATE + "', NCOUNTRY_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_COUNTRY + "', NPINCODE_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PIN + "', NOMPHNO_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_RES_NO + "', NOMMOBNO_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_MOBILE_NO + "', NOMEMAILID_2 = '" + samname.NOMINEE_GUARDIAN[1].NOM_GUAR_EMAIL_ID + "', NMUIDNO_2 = '" + samname.NOMINEE_GUARDIAN[1].NOMINEE_UID + "', SHAREPERCENT_2 = '" + samname.NOMINEE_GUARDIAN[1].NOMINEE_SHARE + "'," + insp + " RELATIONSHIP_2 = '" + Getrelationship(samname.NOMINEE_GUARDIAN[1].NOM_GUAR_RELATIONSHIP.ToUpper()) + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                                ExecuteSql(@"update master_data set  NDOB_2 = TO_DATE(:1,'dd/MM/yyyy'), NNAME_2 = :2, NADD1_2 = :3, NADD2_2 = :4, NADD3_2 = :5, NADD4_2 = :6, NSTATE_2 = :7, NCOUNTRY_2 = :8, NPINCODE_2 = :9, NOMPHNO_2 = :10, NOMMOBNO_2 = :11, NOMEMAILID_2 = :12, NMUIDNO_2 = :13, SHAREPERCENT_2 = :14," + insp + " RELATIONSHIP_2 = :15 where app_no=:16", samname.NOMINEE_GUARDIAN[1].NOM_GUAR_DOB, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_NAME, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR1, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR2, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR3, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_CITY, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_STATE, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_COUNTRY, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PIN, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_RES_NO, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_MOBILE_NO, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_EMAIL_ID, samname.NOMINEE_GUARDIAN[1].NOMINEE_UID, samname.NOMINEE_GUARDIAN[1].NOMINEE_SHARE, Getrelationship(samname.NOMINEE_GUARDIAN[1].NOM_GUAR_RELATIONSHIP.ToUpper()), ff.FORM.CODE.Trim(), samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR);
                                 ExecuteSql("commit");
                             }
                             if (samname.NOMINEE_GUARDIAN != null && samname.NOMINEE_GUARDIAN.Count() > 2 && samname.NOMINEE_GUARDIAN[2].NOM_GUAR_INDICATOR == "N")
                             {
                                 if (samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR != null && samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR.Length <= 10)
                                 {
-                                    insp = " NOMPANNO_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR + "',";
+                                    insp = " NOMPANNO_3 = :17,";
                                 }
                                 else
                                 {
-                                    insp = " nmuidno_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR + "',";
+                                    insp = string.Empty; // the Aadhaar number goes to NMUIDNO_3 from NOMINEE_UID
                                 }
-                                ExecuteSql(@"update master_data set  NDOB_3 = TO_DATE('" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_DOB + "','dd/MM/yyyy'), NNAME_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_NAME + "', NADD1_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR1 + "', NADD2_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR2 + "', NADD3_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR3 + "', NADD4_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_CITY + "', NSTATE_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_STATE + "', NCOUNTRY_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_COUNTRY + "', NPINCODE_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PIN + "', NOMPHNO_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_RES_NO + "', NOMMOBNO_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_MOBILE_NO + "', NOMEMAILID_3 = '" + samname.NOMINEE_GUARDIAN[2].NOM_GUAR_EMAIL_ID + "', NMUIDNO_3 = '" + samname.NOMINEE_GUARDIAN[2].NOMINEE_UID + "', SHAREPERCENT_3 = '" + samname.NOMINEE_GUARDIAN[2].NOMINEE_SHARE + "'," + insp + " RELATIONSHIP_3 = '" + Getrelationship(samname.NOMINEE_GUARDIAN[2].NOM_GUAR_RELATIONSHIP.ToUpper()) + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                                ExecuteSql(@"update master_data set  NDOB_3 = TO_DATE(:1,'dd/MM/yyyy'), NNAME_3 = :2, NADD1_3 = :3, NADD2_3 = :4, NADD3_3 = :5, NADD4_3 = :6, NSTATE_3 = :7, NCOUNTRY_3 = :8, NPINCODE_3 = :9, NOMPHNO_3 = :10, NOMMOBNO_3 = :11, NOMEMAILID_3 = :12, NMUIDNO_3 = :13, SHAREPERCENT_3 = :14," + insp + " RELATIONSHIP_3 = :15 where app_no=:16", samname.NOMINEE_GUARDIAN[2].NOM_GUAR_DOB, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_NAME, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR1, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR2, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR3, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_CITY, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_STATE, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_COUNTRY, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PIN, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_RES_NO, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_MOBILE_NO, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_EMAIL_ID, samname.NOMINEE_GUARDIAN[2].NOMINEE_UID, samname.NOMINEE_GUARDIAN[2].NOMINEE_SHARE, Getrelationship(samname.NOMINEE_GUARDIAN[2].NOM_GUAR_RELATIONSHIP.ToUpper()), ff.FORM.CODE.Trim(), samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR);
                                 ExecuteSql("commit");
                             }
                         }
                         //individual
                         CLIENTDATAFORMROWINDIVIDUALKYC abc = samname.INDIVIDUAL.KYC;
-                        ExecuteSql("update master_data set  APP_SPOUSE_FATHER_FLAG = decode('" + abc.FATHER_SPOUSE_FLAG + "','01','Father','Spouse'), GENDER = '" + abc.GENDER + "', MARID_STATUS = decode('" + abc.MARITAL_STATUS + "','01','M','S'), DOB = TO_DATE('" + abc.DOB + "','dd/MM/yyyy'), NATIONALITY = '" + abc.NATIONALITY + "', NATIONALITY_OTHER = '" + abc.NATIONALITY_OTHER + "', RESI_STATUS = '" + abc.RESIDENTIAL_STATUS + "', UIDNO = '" + abc.ADHAR_NO + "', PROOF_ID = '" + abc.ID_PROOF + "', PROOF_ID_OTHER = '" + abc.ID_PROOF_OTHER + "', OCC_CODE = '" + abc.OCCUPATION + "', NRI_ID = '" + abc.NRI_PROOF_CODE + "', APP_MOTHER_FNAME = '" + abc.MOTHER_NAME.Trim() + "', FATHER = '" + abc.FATHER_OR_HUSBAND_NAME.Trim() + "', app_spouse_prefix = '" + abc.FATHER_SPOUSE_PREFIX.Trim() + "', APP_MAIDEN_FNAME = '" + abc.MAIDEN_NAME_NAME.Trim() + "', APP_MAIDEN_PREFIX = '" + abc.MAIDEN_NAME_PREFIX.Trim() + "', APPNAMEPREFIX = '" + abc.APPLICANT_NAME_PREFIX.Trim() + "', APP_MOTHER_PREFIX = 'MRS'  where app_no='" + ff.FORM.CODE.Trim() + "'");
+                        ExecuteSql("update master_data set  APP_SPOUSE_FATHER_FLAG = decode(:1,'01','Father','Spouse'), GENDER = :2, MARID_STATUS = decode(:3,'01','M','S'), DOB = TO_DATE(:4,'dd/MM/yyyy'), NATIONALITY = :5, NATIONALITY_OTHER = :6, RESI_STATUS = :7, UIDNO = :8, PROOF_ID = :9, PROOF_ID_OTHER = :10, OCC_CODE = :11, NRI_ID = :12, APP_MOTHER_FNAME = :13, FATHER = :14, app_spouse_prefix = :15, APP_MAIDEN_FNAME = :16, APP_MAIDEN_PREFIX = :17, APPNAMEPREFIX = :18, APP_MOTHER_PREFIX = 'MRS'  where app_no=:19", abc.FATHER_SPOUSE_FLAG, abc.GENDER, abc.MARITAL_STATUS, abc.DOB, abc.NATIONALITY, abc.NATIONALITY_OTHER, abc.RESIDENTIAL_STATUS, abc.ADHAR_NO, abc.ID_PROOF, abc.ID_PROOF_OTHER, abc.OCCUPATION, abc.NRI_PROOF_CODE, abc.MOTHER_NAME.Trim(), abc.FATHER_OR_HUSBAND_NAME.Trim(), abc.FATHER_SPOUSE_PREFIX.Trim(), abc.MAIDEN_NAME_NAME.Trim(), abc.MAIDEN_NAME_PREFIX.Trim(), abc.APPLICANT_NAME_PREFIX.Trim(), ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
                         if (SEG == "N")
                         {
@@ -693,7 +712,7 @@ namespace OBREREX
                             }
 
                         }
-                        ExecuteSql("update master_data set ckyc_confirm='Y' ,no_of_doc='2',onlineformflag='Y', segments='" + new string(segments) + "', back_off_trf='" + new string(bsegments) + "' where app_no='" + ff.FORM.CODE.Trim() + "'");
+                        ExecuteSql("update master_data set ckyc_confirm='Y' ,no_of_doc='2',onlineformflag='Y', segments='" + new string(segments) + "', back_off_trf='" + new string(bsegments) + "' where app_no=:1", ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
                         foreach (CLIENTDATAFORMROWTRADINGROWBROKDETAIL broker in samname.TRADING.BROK_DETAILS)
                         {
@@ -734,19 +753,19 @@ namespace OBREREX
                         {
                             if (segs == "Equity Cash")
                             {
-                                ExecuteSql("delete from slabmast where slb_clientcd='" + bi.client + "'");
+                                ExecuteSql("delete from slabmast where slb_clientcd=:1", bi.client);
                             }
                             else if(segs == "Future and Option")
                             {
-                                ExecuteSql("delete from fobrokslab where slb_clientcd='" + bi.client  + "'");
+                                ExecuteSql("delete from fobrokslab where slb_clientcd=:1", bi.client);
                             }
                             else if (segs == "Commodity")
                             {
-                                ExecuteSql("delete from cobrokslab where slb_clientcd='" + bi.client + "'");
+                                ExecuteSql("delete from cobrokslab where slb_clientcd=:1", bi.client);
                             }
                             else if (segs == "Currency")
                             {
-                                ExecuteSql("delete from fxbrokslab where slb_clientcd='" + bi.client + "'");
+                                ExecuteSql("delete from fxbrokslab where slb_clientcd=:1", bi.client);
                             }
                         }
                         foreach (stmts instruction in bi.stmt)
@@ -776,11 +795,11 @@ namespace OBREREX
             JsonConvert.DeserializeObject(JsonConvert.SerializeXmlNode(doc));
             return rettest;
         }
-        public static void upimage(string stmt, byte[] bt)
+        public static void upimage(string stmt, byte[] bt, params string[] values)
         {
+            OracleConnection conn = null;
             try
             {
-                OracleConnection conn = null;
                 GetConnection(ref conn);
                 if (conn.State != ConnectionState.Open)
                 {
@@ -792,6 +811,7 @@ namespace OBREREX
                 blobParameter.ParameterName = "BlobParameter";
                 blobParameter.Value = bt;
                 OracleCommand command = new OracleCommand(stmt, conn);
+                AddParameters(command, values);
                 command.Parameters.Add(blobParameter);
 
                 command.ExecuteNonQuery();
@@ -799,6 +819,10 @@ namespace OBREREX
             }
             catch (Exception)
             {
+                if (conn != null)
+                {
+                    conn.Close();
+                }
                 throw new Exception("Your file is Not in tiff");
             }
         }
@@ -816,6 +840,10 @@ namespace OBREREX
                     ffs = (CAZDOC.CLIENTDATA)serializers.Deserialize(readers);
                     foreach (CLIENTDATAFORMRow saad in ffs.FORM.DOCUMENTS)
                     {
+                        if (!Path.GetFullPath(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + saad.DOCUMENTTYPE).StartsWith(Path.GetFullPath(_Pathdoc) + "\\"))
+                        {
+                            throw new Exception("Document path outside " + _Pathdoc);
+                        }
                         if (!Directory.Exists(_Pathdoc + "\\" + ffs.FORM.CODE.ToString()))
                         {
                             Directory.CreateDirectory(_Pathdoc + "\\" + ffs.FORM.CODE.ToString());
@@ -828,13 +856,13 @@ namespace OBREREX
                             if (DOCS.ContainsKey("-EQ-"))
                             {
                                 string docid = DOCS["-EQ-"].ToString();
-                                if (!Exists("select appno data from ckyc_docmaster where appno='" + ffs.FORM.CODE + "' and docid='" + docid + "'"))
+                                if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid=:2", ffs.FORM.CODE, docid))
                                 {
-                                    upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,CKYC_UPLOAD,docdata) values('" + ffs.FORM.CODE + "','" + docid + "','" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N','" + saad.DOCUMENTTYPE + ".pdf','" + saad.DOCUMENTTYPE + ".pdf','N',:BlobParameter)", bt);
+                                    upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,CKYC_UPLOAD,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,'N',:BlobParameter)", bt, ffs.FORM.CODE, docid, saad.DOCUMENTTYPE + ".pdf");
                                 }
                                 else
                                 {
-                                    upimage("update ckyc_docmaster set docdata=:BlobParameter where appno='" + ffs.FORM.CODE + "' and docid='" + docid + "'", bt);
+                                    upimage("update ckyc_docmaster set docdata=:BlobParameter where appno=:1 and docid=:2", bt, ffs.FORM.CODE, docid);
                                 }
                             }
                         }
@@ -848,13 +876,13 @@ namespace OBREREX
                                     if (aadhar_count == 2)
                                     {
                                         File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + saad.DOCUMENTTYPE + "_back.jpeg", bt);
-                                        if (!Exists("select appno data from ckyc_docmaster where appno='" + ffs.FORM.CODE + "' and docid='98'"))
+                                        if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid='98'", ffs.FORM.CODE))
                                         {
-                                            upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,CKYC_UPLOAD,docdata) values('" + ffs.FORM.CODE + "','98','" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N','" + saad.DOCUMENTTYPE + "_back.jpeg','" + saad.DOCUMENTTYPE + "_back.jpeg','N',:BlobParameter)", bt);
+                                            upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,CKYC_UPLOAD,docdata) values(:1,'98','" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:2,:2,'N',:BlobParameter)", bt, ffs.FORM.CODE, saad.DOCUMENTTYPE + "_back.jpeg");
                                         }
                                         else
                                         {
-                                            upimage("update ckyc_docmaster set docdata=:BlobParameter where appno='" + ffs.FORM.CODE + "' and docid='98'", bt);
+                                            upimage("update ckyc_docmaster set docdata=:BlobParameter where appno=:1 and docid='98'", bt, ffs.FORM.CODE);
                                         }
                                     
                                     }
@@ -862,13 +890,13 @@ namespace OBREREX
                                     {
                                         string docid = DOCS[saad.DOCUMENTTYPE.ToUpper()].ToString();
                                         File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + saad.DOCUMENTTYPE + ".jpeg", bt);
-                                        if (!Exists("select appno data from ckyc_docmaster where appno='" + ffs.FORM.CODE + "' and docid='" + docid + "'"))
+                                        if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid=:2", ffs.FORM.CODE, docid))
                                         {
-                                            upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,docdata) values('" + ffs.FORM.CODE + "','" + docid + "','" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N','" + saad.DOCUMENTTYPE + ".jpeg','" + saad.DOCUMENTTYPE + ".jpeg',:BlobParameter)", bt);
+                                            upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,:BlobParameter)", bt, ffs.FORM.CODE, docid, saad.DOCUMENTTYPE + ".jpeg");
                                         }
                                         else
                                         {
-                                            upimage("update ckyc_docmaster set docdata=:BlobParameter where appno='" + ffs.FORM.CODE + "' and docid='" + docid + "'", bt);
+                                            upimage("update ckyc_docmaster set docdata=:BlobParameter where appno=:1 and docid=:2", bt, ffs.FORM.CODE, docid);
                                         }
                                     }
                                 }
@@ -879,13 +907,13 @@ namespace OBREREX
                                 if (DOCS.ContainsKey(saad.DOCUMENTTYPE.ToUpper()))
                                 {
                                     string docid = DOCS[saad.DOCUMENTTYPE.ToUpper()].ToString();
-                                    if (!Exists("select appno data from ckyc_docmaster where appno='" + ffs.FORM.CODE + "' and docid='" + docid + "'"))
+                                    if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid=:2", ffs.FORM.CODE, docid))
                                     {
-                                        upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,docdata) values('" + ffs.FORM.CODE + "','" + docid + "','" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N','" + saad.DOCUMENTTYPE + ".jpeg','" + saad.DOCUMENTTYPE + ".jpeg',:BlobParameter)", bt);
+                                        upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,:BlobParameter)", bt, ffs.FORM.CODE, docid, saad.DOCUMENTTYPE + ".jpeg");
                                     }
                                     else
                                     {
-                                        upimage("update ckyc_docmaster set docdata=:BlobParameter where appno='" + ffs.FORM.CODE + "' and docid='" + docid + "'", bt);
+                                        upimage("update ckyc_docmaster set docdata=:BlobParameter where appno=:1 and docid=:2", bt, ffs.FORM.CODE, docid);
                                     }
                                 }
                             }
@@ -911,7 +939,7 @@ namespace OBREREX
             {
                 return null;
             }
-            if (encryptionoption.Equals(0))
+            if (encryptionoption.Equals("0"))
             {
                 try
                 {
@@ -930,12 +958,12 @@ namespace OBREREX
                     return null;
                 }
             }
-            else if (encryptionoption.Equals(Encryption))
+            else if (encryptionoption.Equals("1"))
             {
                 byte[] tempByteArray = Convert.FromBase64String(aBuffer);
                 returnstr = new ASCIIEncoding().GetString(tempByteArray, 0, tempByteArray.Length);
             }
-            else if (encryptionoption.Equals(Encryption))
+            else if (encryptionoption.Equals("2"))
             {
                 returnstr = aBuffer;
             }

@@ -26,7 +26,7 @@ psql="runuser -u postgres -- psql -q -v ON_ERROR_STOP=1 -tA"
 [ "$($psql -c "select 1 from pg_database where datname = 'cazkyc'")" = 1 ] ||
     $psql -c "create database cazkyc owner \"SYSADM\""
 PGPASSWORD=cazkyc PGOPTIONS="-c client_min_messages=warning" psql -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -U SYSADM -d cazkyc \
-    -f "$here/../src/ralritra/CAZKYC-CSMS2.0-API/schema.sql" -f "$here/decode.sql"
+    -f "$here/../src/CAZKYC-CSMS2.0-API/schema.sql" -f "$here/decode.sql"
 
 for server in KycServer LicenceServer; do
     dotnet build -nologo -v q "$here/$server" -o "$here/$server/bin/run" > /dev/null

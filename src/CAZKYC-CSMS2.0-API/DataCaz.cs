@@ -437,40 +437,40 @@ namespace OBREREX
                 if (reader.CanRead)
                 {
                     ff = (CLIENTDATA)serializer.Deserialize(reader);
-                    foreach (CLIENTDATAFORMROW samname in ff.FORM.ROW)
+                    foreach (CLIENTDATAFORMROW row in ff.FORM.ROW)
                     {
-                        CLIENTDATAFORMROWKYC xxx = samname.KYC;
-                        CLIENTDATAFORMROWTRADINGMAIN yyy = samname.TRADING.MAIN;
+                        CLIENTDATAFORMROWKYC kyc = row.KYC;
+                        CLIENTDATAFORMROWTRADINGMAIN tradingmain = row.TRADING.MAIN;
                         string insp = string.Empty;
                         if (!(Exists("select app_no data from master_Data where app_no=:1", ff.FORM.CODE.Trim()) || Exists("select back_off_code data from master_data where back_off_code=:1", ff.FORM.CODE.Trim())))
                         {
-                            string fulnm = xxx.CLIENT_FIRST_NAME + " " + xxx.CLIENT_MIDDLE_NAME + " " + xxx.CLIENT_LAST_NAME;
-                            ExecuteSql("insert into master_data(LEADREFNO,ENTRY_USER,KRA_NAME,app_no, panno,NAME, first_name, mid_name, last_name,CADD_LINE1,CADD_LINE2,CADD_LINE3,CADD_CITY,CADD_PIN_CODE,CADD_STATE_OTHER,CADD_REF_DATE,CADD_PROOF,CADDRESS_TYPE,back_off_code)  values(:1,'ONLINE','CVL',:1,:2,:3,substr(:4,1,20),substr(:5,1,20),substr(:6,1,20),substr(:7,1,36),substr(:8,1,36),substr(:9,1,36),substr(:10,1,36),:11,:12,to_date(:13,'dd/MM/yyyy'),:14,:15,:1)", ff.FORM.CODE.Trim(), xxx.PAN, fulnm, xxx.CLIENT_FIRST_NAME, xxx.CLIENT_MIDDLE_NAME, xxx.CLIENT_LAST_NAME, xxx.CORR_ADDRESS_LINE1, xxx.CORR_ADDRESS_LINE2, xxx.CORR_ADDRESS_LINE3, xxx.CORR_ADDRESS_CITY, xxx.CORR_PIN, xxx.CORR_STATE_OTHER, xxx.CORR_ADDRESS_PROOF_DT, xxx.CORR_ADDRESS_PROOF, xxx.CORR_ADDRESS_TYPE);
+                            string fulnm = kyc.CLIENT_FIRST_NAME + " " + kyc.CLIENT_MIDDLE_NAME + " " + kyc.CLIENT_LAST_NAME;
+                            ExecuteSql("insert into master_data(LEADREFNO,ENTRY_USER,KRA_NAME,app_no, panno,NAME, first_name, mid_name, last_name,CADD_LINE1,CADD_LINE2,CADD_LINE3,CADD_CITY,CADD_PIN_CODE,CADD_STATE_OTHER,CADD_REF_DATE,CADD_PROOF,CADDRESS_TYPE,back_off_code)  values(:1,'ONLINE','CVL',:1,:2,:3,substr(:4,1,20),substr(:5,1,20),substr(:6,1,20),substr(:7,1,36),substr(:8,1,36),substr(:9,1,36),substr(:10,1,36),:11,:12,to_date(:13,'dd/MM/yyyy'),:14,:15,:1)", ff.FORM.CODE.Trim(), kyc.PAN, fulnm, kyc.CLIENT_FIRST_NAME, kyc.CLIENT_MIDDLE_NAME, kyc.CLIENT_LAST_NAME, kyc.CORR_ADDRESS_LINE1, kyc.CORR_ADDRESS_LINE2, kyc.CORR_ADDRESS_LINE3, kyc.CORR_ADDRESS_CITY, kyc.CORR_PIN, kyc.CORR_STATE_OTHER, kyc.CORR_ADDRESS_PROOF_DT, kyc.CORR_ADDRESS_PROOF, kyc.CORR_ADDRESS_TYPE);
                         }
-                        ExecuteSql("update master_data set CADD_STATE_CODE=(select code from codemaster where type  = '75' and upper(des)=upper(:1)),source='WEB' where app_no=:2", xxx.CORR_STATE, ff.FORM.CODE.Trim());
-                        ExecuteSql("update master_data set CADD_COUNTRY=(select code from codemaster where type  = '76' and upper(des)=upper(:1)),source='WEB' where app_no=:2", xxx.CORR_COUNTRY, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set CADD_STATE_CODE=(select code from codemaster where type  = '75' and upper(des)=upper(:1)),source='WEB' where app_no=:2", kyc.CORR_STATE, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set CADD_COUNTRY=(select code from codemaster where type  = '76' and upper(des)=upper(:1)),source='WEB' where app_no=:2", kyc.CORR_COUNTRY, ff.FORM.CODE.Trim());
 
-                        ExecuteSql("update master_data set pADD_STATE_CODE=(select code from codemaster where type  = '75' and upper(des)=upper(:1)),source='WEB' where app_no=:2", xxx.PFR_STATE, ff.FORM.CODE.Trim());
-                        ExecuteSql("update master_data set PADD_COUNTRY=(select code from codemaster where type  = '76' and upper(des)=upper(:1)),source='WEB' where app_no=:2", xxx.PFR_COUNTRY, ff.FORM.CODE.Trim());
-                        ExecuteSql("update master_data set statecode=(select CODE from statemst where UPPER(STATEname)=upper(:1)) ,source='WEB' where app_no=:2", xxx.PFR_STATE, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set pADD_STATE_CODE=(select code from codemaster where type  = '75' and upper(des)=upper(:1)),source='WEB' where app_no=:2", kyc.PFR_STATE, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set PADD_COUNTRY=(select code from codemaster where type  = '76' and upper(des)=upper(:1)),source='WEB' where app_no=:2", kyc.PFR_COUNTRY, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set statecode=(select CODE from statemst where UPPER(STATEname)=upper(:1)) ,source='WEB' where app_no=:2", kyc.PFR_STATE, ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
-                        ExecuteSql("update master_data set EMAIL=:1, add_flag=:2, PADD_LINE1=substr(:3,1,36), PADD_LINE2=substr(:4,1,36), PADD_LINE3=substr(:5,1,36), PADD_CITY=substr(:6,1,36), PADD_PIN_CODE=:7, PADD_STATE_OTHER=:8, PADD_PROOF=:9, BRANCH=:10, PADD_REF_DATE=to_date(:11,'dd/MM/yyyy'), PADDRESS_TYPE=:12 where app_no=:13", xxx.EMAIL_ID, xxx.SAMEASCORRADDFLAG, xxx.PFR_ADDRESS_LINE1, xxx.PFR_ADDRESS_LINE2, xxx.PFR_ADDRESS_LINE3, xxx.PFRADDRESS_CITY, xxx.PFR_PIN, xxx.PFR_STATE_OTHER, xxx.PFR_ADDRESS_PROOF, samname.PRIMARYINFO.BRANCH, xxx.PFR_ADDRESS_PROOF_DT, xxx.PER_ADDRESS_TYPE, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set EMAIL=:1, add_flag=:2, PADD_LINE1=substr(:3,1,36), PADD_LINE2=substr(:4,1,36), PADD_LINE3=substr(:5,1,36), PADD_CITY=substr(:6,1,36), PADD_PIN_CODE=:7, PADD_STATE_OTHER=:8, PADD_PROOF=:9, BRANCH=:10, PADD_REF_DATE=to_date(:11,'dd/MM/yyyy'), PADDRESS_TYPE=:12 where app_no=:13", kyc.EMAIL_ID, kyc.SAMEASCORRADDFLAG, kyc.PFR_ADDRESS_LINE1, kyc.PFR_ADDRESS_LINE2, kyc.PFR_ADDRESS_LINE3, kyc.PFRADDRESS_CITY, kyc.PFR_PIN, kyc.PFR_STATE_OTHER, kyc.PFR_ADDRESS_PROOF, row.PRIMARYINFO.BRANCH, kyc.PFR_ADDRESS_PROOF_DT, kyc.PER_ADDRESS_TYPE, ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
-                        ExecuteSql("update master_data set FAX_NO=:1, MOBILE_NO=:2, PHONE_OFF=:3, PHONE_RES=:4, ANNUAL_INCOME=:5, NET_WORTH=:6, NET_WORTH_ASONDATE=to_date(:7,'dd/MM/yyyy'), POL_EXPO_PERSON=:8, IPV=:9, IPV_NAME=:10, IPV_DESIGNATION=:11, IPV_ORGANIZATION=:12, IPV_DATE=to_date(:13,'dd/MM/yyyy'), PAN_EXEMPTION=:14, PAN_EXEMPT_EVIDENCE=:15, ACTIVE_DATE=to_date(:16,'dd/MM/yyyy') where app_no=:17", xxx.CORR_FAX_NO, xxx.CORR_MOBILE_NO, xxx.CORR_TELEPHONE, xxx.CORR_RESIDENCE_NO, "0" + xxx.ANNUAL_INCOME, xxx.NETWORTH, xxx.NETWORTH_DT, xxx.POLITICAL_CONN, xxx.IPV_FLAG, xxx.NAME_OF_PERSON_DOING_IPV, xxx.DESIGNATION_OF_PERSON_DOING_IPV, xxx.ORGANIZATION_OF_PERSON_DOING_IPV, xxx.IPV_DATE, xxx.PAN_EXMT_CAT, xxx.PAN_EXMT_ID_PROOF, xxx.CLIENT_ACTIVATION_DT, ff.FORM.CODE.Trim());
+                        ExecuteSql("update master_data set FAX_NO=:1, MOBILE_NO=:2, PHONE_OFF=:3, PHONE_RES=:4, ANNUAL_INCOME=:5, NET_WORTH=:6, NET_WORTH_ASONDATE=to_date(:7,'dd/MM/yyyy'), POL_EXPO_PERSON=:8, IPV=:9, IPV_NAME=:10, IPV_DESIGNATION=:11, IPV_ORGANIZATION=:12, IPV_DATE=to_date(:13,'dd/MM/yyyy'), PAN_EXEMPTION=:14, PAN_EXEMPT_EVIDENCE=:15, ACTIVE_DATE=to_date(:16,'dd/MM/yyyy') where app_no=:17", kyc.CORR_FAX_NO, kyc.CORR_MOBILE_NO, kyc.CORR_TELEPHONE, kyc.CORR_RESIDENCE_NO, "0" + kyc.ANNUAL_INCOME, kyc.NETWORTH, kyc.NETWORTH_DT, kyc.POLITICAL_CONN, kyc.IPV_FLAG, kyc.NAME_OF_PERSON_DOING_IPV, kyc.DESIGNATION_OF_PERSON_DOING_IPV, kyc.ORGANIZATION_OF_PERSON_DOING_IPV, kyc.IPV_DATE, kyc.PAN_EXMT_CAT, kyc.PAN_EXMT_ID_PROOF, kyc.CLIENT_ACTIVATION_DT, ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
-                        ExecuteSql("update master_data set KYC_EMPCODE=:1, KYC_ORG_CODE=:2, DOD=to_date(:3,'dd/MM/yyyy'), entry_date=to_date(:4,'dd/MM/yyyy'), KYC_PLACE=:5, MOBILE_RELATION=:6, EMAIL_RELATION=:7, PHONE_OFF_STD=:8, PHONE_RES_STD=:8, FAX_STD=:8, RISKCATG=:9, UCI_CODE=:10,back_off_code= :11, CONTRACT=:12, I_TRADING=:13, SMS_FLAG=:14, POA_FLAG=:15, SH_SMS=:16, TH_SMS=:17 where app_no=:11", xxx.IPV_EMPCODE, xxx.IPV_BRANCH, xxx.DECLARATION_DATE, xxx.CLIENT_ACTIVATION_DT, xxx.DECLARATION_PLACE, ((int)(Enum.Parse(typeof(Relation_to), xxx.MOBILE_NO_RELATION == null ? "1" : xxx.MOBILE_NO_RELATION.Replace(' ', '_')))).ToString(), ((int)(Enum.Parse(typeof(Relation_to), xxx.EMAIL_ID_RELATION == null ? "1" : xxx.EMAIL_ID_RELATION.Replace(' ', '_')))).ToString(), xxx.STD_CODE, xxx.RISK_CATEGORY, yyy.CLIENT_CODE.Trim(), ff.FORM.CODE.Trim(), yyy.CONTRACT_NOTE, yyy.INTERNET_TRD_CLIENT, samname.DPDETAILS.SMS_FLAG_I_HOLDER, samname.DPDETAILS.POA_FLAG, samname.DPDETAILS.SMS_FLAG_II_HOLDER, samname.DPDETAILS.SMS_FLAG_III_HOLDER);
+                        ExecuteSql("update master_data set KYC_EMPCODE=:1, KYC_ORG_CODE=:2, DOD=to_date(:3,'dd/MM/yyyy'), entry_date=to_date(:4,'dd/MM/yyyy'), KYC_PLACE=:5, MOBILE_RELATION=:6, EMAIL_RELATION=:7, PHONE_OFF_STD=:8, PHONE_RES_STD=:8, FAX_STD=:8, RISKCATG=:9, UCI_CODE=:10,back_off_code= :11, CONTRACT=:12, I_TRADING=:13, SMS_FLAG=:14, POA_FLAG=:15, SH_SMS=:16, TH_SMS=:17 where app_no=:11", kyc.IPV_EMPCODE, kyc.IPV_BRANCH, kyc.DECLARATION_DATE, kyc.CLIENT_ACTIVATION_DT, kyc.DECLARATION_PLACE, ((int)(Enum.Parse(typeof(Relation_to), kyc.MOBILE_NO_RELATION == null ? "1" : kyc.MOBILE_NO_RELATION.Replace(' ', '_')))).ToString(), ((int)(Enum.Parse(typeof(Relation_to), kyc.EMAIL_ID_RELATION == null ? "1" : kyc.EMAIL_ID_RELATION.Replace(' ', '_')))).ToString(), kyc.STD_CODE, kyc.RISK_CATEGORY, tradingmain.CLIENT_CODE.Trim(), ff.FORM.CODE.Trim(), tradingmain.CONTRACT_NOTE, tradingmain.INTERNET_TRD_CLIENT, row.DPDETAILS.SMS_FLAG_I_HOLDER, row.DPDETAILS.POA_FLAG, row.DPDETAILS.SMS_FLAG_II_HOLDER, row.DPDETAILS.SMS_FLAG_III_HOLDER);
                         ExecuteSql("commit");
                         bool updte = false;
-                        if (samname.TRADING.BANK_DETAILS != null && samname.TRADING.BANK_DETAILS.Count() > 0)
+                        if (row.TRADING.BANK_DETAILS != null && row.TRADING.BANK_DETAILS.Count() > 0)
                         {
-                            ExecuteSql(@"update master_data set  BANK_ACNO=:1, BANK_NAME=:2, BANK_ACTYPE=decode(:3,'1','10','2','11','12'), BANK_ADD1=:4, BANK_ADD2=:5, BANK_IFSCCODE=:6, BANK_MICRCODE=:7 where app_no=:8", samname.TRADING.BANK_DETAILS[0].BANK_AC_NO, samname.TRADING.BANK_DETAILS[0].BANK_NAME, samname.TRADING.BANK_DETAILS[0].BANK_AC_TYPEnt, samname.TRADING.BANK_DETAILS[0].BRANCH_NAME, samname.TRADING.BANK_DETAILS[0].BANK_BRANCH_ADDRESS, samname.TRADING.BANK_DETAILS[0].IFSC_CODE, samname.TRADING.BANK_DETAILS[0].BANK_MICR, ff.FORM.CODE.Trim());
+                            ExecuteSql(@"update master_data set  BANK_ACNO=:1, BANK_NAME=:2, BANK_ACTYPE=decode(:3,'1','10','2','11','12'), BANK_ADD1=:4, BANK_ADD2=:5, BANK_IFSCCODE=:6, BANK_MICRCODE=:7 where app_no=:8", row.TRADING.BANK_DETAILS[0].BANK_AC_NO, row.TRADING.BANK_DETAILS[0].BANK_NAME, row.TRADING.BANK_DETAILS[0].BANK_AC_TYPEnt, row.TRADING.BANK_DETAILS[0].BRANCH_NAME, row.TRADING.BANK_DETAILS[0].BANK_BRANCH_ADDRESS, row.TRADING.BANK_DETAILS[0].IFSC_CODE, row.TRADING.BANK_DETAILS[0].BANK_MICR, ff.FORM.CODE.Trim());
                             ExecuteSql("commit");
                             updte = true;
                         }
 
-                        if (samname.TRADING.BANK_DETAILS != null && samname.TRADING.BANK_DETAILS.Count() > 1)
+                        if (row.TRADING.BANK_DETAILS != null && row.TRADING.BANK_DETAILS.Count() > 1)
                         {
-                            foreach (CLIENTDATAFORMROWTRADINGROWBANKDETAIL bnkdtl in samname.TRADING.BANK_DETAILS)
+                            foreach (CLIENTDATAFORMROWTRADINGROWBANKDETAIL bnkdtl in row.TRADING.BANK_DETAILS)
                             {
                                 if (!updte)
                                 {
@@ -487,45 +487,45 @@ namespace OBREREX
                             }
                             ExecuteSql("commit");
                         }
-                        if (samname.TRADING.DP_DETAILS != null && samname.TRADING.DP_DETAILS.Count() > 0)
+                        if (row.TRADING.DP_DETAILS != null && row.TRADING.DP_DETAILS.Count() > 0)
                         {
-                            if (samname.TRADING.DP_DETAILS[0].DP_CODE != string.Empty && samname.TRADING.DP_DETAILS[0].DP_CODE.Substring(0, 2) == "IN")
+                            if (row.TRADING.DP_DETAILS[0].DP_CODE != string.Empty && row.TRADING.DP_DETAILS[0].DP_CODE.Substring(0, 2) == "IN")
                             {
-                                ExecuteSql(@"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2, NSDL_CLIENTID = :3 where app_no=:4", samname.TRADING.DP_DETAILS[0].DP_CODE, samname.TRADING.DP_DETAILS[0].DEPOSITORY_NAME, samname.TRADING.DP_DETAILS[0].BO_ID, ff.FORM.CODE.Trim());
+                                ExecuteSql(@"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2, NSDL_CLIENTID = :3 where app_no=:4", row.TRADING.DP_DETAILS[0].DP_CODE, row.TRADING.DP_DETAILS[0].DEPOSITORY_NAME, row.TRADING.DP_DETAILS[0].BO_ID, ff.FORM.CODE.Trim());
                             }
                             else
                             {
-                                ExecuteSql(@"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2, CDSL_CLIENTID = :3 where app_no=:4", samname.TRADING.DP_DETAILS[0].DP_CODE, samname.TRADING.DP_DETAILS[0].DEPOSITORY_NAME, samname.TRADING.DP_DETAILS[0].BO_ID, ff.FORM.CODE.Trim());
+                                ExecuteSql(@"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2, CDSL_CLIENTID = :3 where app_no=:4", row.TRADING.DP_DETAILS[0].DP_CODE, row.TRADING.DP_DETAILS[0].DEPOSITORY_NAME, row.TRADING.DP_DETAILS[0].BO_ID, ff.FORM.CODE.Trim());
                             }
                             ExecuteSql("commit");
                         }
-                        else if (samname.PRIMARYINFO.AC_TYPE != null && samname.PRIMARYINFO.AC_TYPE == "3") // CDSL
+                        else if (row.PRIMARYINFO.AC_TYPE != null && row.PRIMARYINFO.AC_TYPE == "3") // CDSL
                         {
                             string ssg = @"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2 where app_no=:3";
                             segments[13] = 'Y';
                             ExecuteSql(ssg, cdsldpid, cdsldpname, ff.FORM.CODE.Trim());
                         }
-                        else if (samname.PRIMARYINFO.AC_TYPE == "5") // NSDL
+                        else if (row.PRIMARYINFO.AC_TYPE == "5") // NSDL
                         {
                             string ssg = @"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2 where app_no=:3";
                             segments[14] = 'Y';
                             ExecuteSql(ssg, nsdldpid, nsdldpname, ff.FORM.CODE.Trim());
                         }
-                        if (samname.TRADING.DP_DETAILS != null && samname.TRADING.DP_DETAILS.Count() > 1)
+                        if (row.TRADING.DP_DETAILS != null && row.TRADING.DP_DETAILS.Count() > 1)
                         {
-                            if (samname.TRADING.DP_DETAILS[1].DP_CODE != string.Empty && samname.TRADING.DP_DETAILS[1].DP_CODE.Substring(0, 2) == "IN")
+                            if (row.TRADING.DP_DETAILS[1].DP_CODE != string.Empty && row.TRADING.DP_DETAILS[1].DP_CODE.Substring(0, 2) == "IN")
                             {
-                                ExecuteSql(@"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2, NSDL_CLIENTID = :3 where app_no=:4", samname.TRADING.DP_DETAILS[1].DP_CODE, samname.TRADING.DP_DETAILS[1].DEPOSITORY_NAME, samname.TRADING.DP_DETAILS[1].BO_ID, ff.FORM.CODE.Trim());
+                                ExecuteSql(@"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2, NSDL_CLIENTID = :3 where app_no=:4", row.TRADING.DP_DETAILS[1].DP_CODE, row.TRADING.DP_DETAILS[1].DEPOSITORY_NAME, row.TRADING.DP_DETAILS[1].BO_ID, ff.FORM.CODE.Trim());
                             }
                             else
                             {
-                                ExecuteSql(@"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2, CDSL_CLIENTID = :3 where app_no=:4", samname.TRADING.DP_DETAILS[1].DP_CODE, samname.TRADING.DP_DETAILS[1].DEPOSITORY_NAME, samname.TRADING.DP_DETAILS[1].BO_ID, ff.FORM.CODE.Trim());
+                                ExecuteSql(@"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2, CDSL_CLIENTID = :3 where app_no=:4", row.TRADING.DP_DETAILS[1].DP_CODE, row.TRADING.DP_DETAILS[1].DEPOSITORY_NAME, row.TRADING.DP_DETAILS[1].BO_ID, ff.FORM.CODE.Trim());
                             }
                             ExecuteSql("commit");
                         }
-                        if (samname.NOMINEE_GUARDIAN != null && samname.NOMINEE_GUARDIAN.Count() > 0)
+                        if (row.NOMINEE_GUARDIAN != null && row.NOMINEE_GUARDIAN.Count() > 0)
                         {
-                            if (samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR != null && samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR.Length <= 10)
+                            if (row.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR != null && row.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR.Length <= 10)
                             {
                                 insp = " NOM_PANNO = :16,";
                             }
@@ -533,19 +533,19 @@ namespace OBREREX
                             {
                                 insp = " NOM_UIDNO = :16,";
                             }
-                            if (samname.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR == "N")
+                            if (row.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR == "N")
                             {
-                                ExecuteSql(@"update master_data set  NG_FLAG = :1, NOM_DOB = TO_DATE(:2,'dd/MM/yyyy'), NOM_FIRSTNAME = :3, NOM_ADD1 = :4, NOM_ADD2 = :5, NOM_ADD3 = :6, NOM_CITY = :7, NOM_STATE = :8, NOM_COUNTY = :9, NOM_PINCODE = :10, NOM_PHNO = :11, NOM_MOBILENO = :12, NOM_EMAILID = :13," + insp + " nominee_req = 'Y', NOM_RELATION = :14 where app_no=:15", samname.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_DOB, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_NAME.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR1.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR2.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR3.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_CITY.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_STATE, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_COUNTRY, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PIN, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_RES_NO, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_MOBILE_NO, samname.NOMINEE_GUARDIAN[0].NOM_GUAR_EMAIL_ID, Getrelationship(samname.NOMINEE_GUARDIAN[0].NOM_GUAR_RELATIONSHIP.ToUpper()), ff.FORM.CODE.Trim(), samname.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR);
+                                ExecuteSql(@"update master_data set  NG_FLAG = :1, NOM_DOB = TO_DATE(:2,'dd/MM/yyyy'), NOM_FIRSTNAME = :3, NOM_ADD1 = :4, NOM_ADD2 = :5, NOM_ADD3 = :6, NOM_CITY = :7, NOM_STATE = :8, NOM_COUNTY = :9, NOM_PINCODE = :10, NOM_PHNO = :11, NOM_MOBILENO = :12, NOM_EMAILID = :13," + insp + " nominee_req = 'Y', NOM_RELATION = :14 where app_no=:15", row.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR, row.NOMINEE_GUARDIAN[0].NOM_GUAR_DOB, row.NOMINEE_GUARDIAN[0].NOM_GUAR_NAME.Trim(), row.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR1.Trim(), row.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR2.Trim(), row.NOMINEE_GUARDIAN[0].NOM_GUAR_ADDR3.Trim(), row.NOMINEE_GUARDIAN[0].NOM_GUAR_CITY.Trim(), row.NOMINEE_GUARDIAN[0].NOM_GUAR_STATE, row.NOMINEE_GUARDIAN[0].NOM_GUAR_COUNTRY, row.NOMINEE_GUARDIAN[0].NOM_GUAR_PIN, row.NOMINEE_GUARDIAN[0].NOM_GUAR_RES_NO, row.NOMINEE_GUARDIAN[0].NOM_GUAR_MOBILE_NO, row.NOMINEE_GUARDIAN[0].NOM_GUAR_EMAIL_ID, Getrelationship(row.NOMINEE_GUARDIAN[0].NOM_GUAR_RELATIONSHIP.ToUpper()), ff.FORM.CODE.Trim(), row.NOMINEE_GUARDIAN[0].NOM_GUAR_PAN_AADHAAR);
                                 ExecuteSql("commit");
                             }
-                            else if (samname.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR == "G")
+                            else if (row.NOMINEE_GUARDIAN[0].NOM_GUAR_INDICATOR == "G")
                             {
-                                ExecuteSql(@"update master_data set  NG_FIRSTNAME = :1, NG_ADD1 = :2, NG_ADD2 = :3, NG_ADD3 = :4, NG_CITY = :5, NG_STATE = :6, NG_COUNTY = :7, NG_PINCODE = :8, NG_PHNO = :9, NG_PANNO = :10 where app_no=:11", samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_NAME, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD1, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD2, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD3, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_CITY, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_STATE, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_COUNTRY, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_PIN, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_RES_NO, samname.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_PAN, ff.FORM.CODE.Trim());
+                                ExecuteSql(@"update master_data set  NG_FIRSTNAME = :1, NG_ADD1 = :2, NG_ADD2 = :3, NG_ADD3 = :4, NG_CITY = :5, NG_STATE = :6, NG_COUNTY = :7, NG_PINCODE = :8, NG_PHNO = :9, NG_PANNO = :10 where app_no=:11", row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_NAME, row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD1, row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD2, row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_ADD3, row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_CITY, row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_STATE, row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_COUNTRY, row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_PIN, row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_RES_NO, row.NOMINEE_GUARDIAN[0].NOMINEE_GUARDIAN_PAN, ff.FORM.CODE.Trim());
                                 ExecuteSql("commit");
                             }
-                            if (samname.NOMINEE_GUARDIAN != null && samname.NOMINEE_GUARDIAN.Count() > 1 && samname.NOMINEE_GUARDIAN[1].NOM_GUAR_INDICATOR == "N")
+                            if (row.NOMINEE_GUARDIAN != null && row.NOMINEE_GUARDIAN.Count() > 1 && row.NOMINEE_GUARDIAN[1].NOM_GUAR_INDICATOR == "N")
                             {
-                                if (samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR != null && samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR.Length <= 10)
+                                if (row.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR != null && row.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR.Length <= 10)
                                 {
                                     insp = " NOMPANNO_2 = :17,";
                                 }
@@ -553,12 +553,12 @@ namespace OBREREX
                                 {
                                     insp = string.Empty; // the Aadhaar number goes to NMUIDNO_2 from NOMINEE_UID
                                 }
-                                ExecuteSql(@"update master_data set  NDOB_2 = TO_DATE(:1,'dd/MM/yyyy'), NNAME_2 = :2, NADD1_2 = :3, NADD2_2 = :4, NADD3_2 = :5, NADD4_2 = :6, NSTATE_2 = :7, NCOUNTRY_2 = :8, NPINCODE_2 = :9, NOMPHNO_2 = :10, NOMMOBNO_2 = :11, NOMEMAILID_2 = :12, NMUIDNO_2 = :13, SHAREPERCENT_2 = :14," + insp + " RELATIONSHIP_2 = :15 where app_no=:16", samname.NOMINEE_GUARDIAN[1].NOM_GUAR_DOB, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_NAME, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR1, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR2, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR3, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_CITY, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_STATE, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_COUNTRY, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PIN, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_RES_NO, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_MOBILE_NO, samname.NOMINEE_GUARDIAN[1].NOM_GUAR_EMAIL_ID, samname.NOMINEE_GUARDIAN[1].NOMINEE_UID, samname.NOMINEE_GUARDIAN[1].NOMINEE_SHARE, Getrelationship(samname.NOMINEE_GUARDIAN[1].NOM_GUAR_RELATIONSHIP.ToUpper()), ff.FORM.CODE.Trim(), samname.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR);
+                                ExecuteSql(@"update master_data set  NDOB_2 = TO_DATE(:1,'dd/MM/yyyy'), NNAME_2 = :2, NADD1_2 = :3, NADD2_2 = :4, NADD3_2 = :5, NADD4_2 = :6, NSTATE_2 = :7, NCOUNTRY_2 = :8, NPINCODE_2 = :9, NOMPHNO_2 = :10, NOMMOBNO_2 = :11, NOMEMAILID_2 = :12, NMUIDNO_2 = :13, SHAREPERCENT_2 = :14," + insp + " RELATIONSHIP_2 = :15 where app_no=:16", row.NOMINEE_GUARDIAN[1].NOM_GUAR_DOB, row.NOMINEE_GUARDIAN[1].NOM_GUAR_NAME, row.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR1, row.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR2, row.NOMINEE_GUARDIAN[1].NOM_GUAR_ADDR3, row.NOMINEE_GUARDIAN[1].NOM_GUAR_CITY, row.NOMINEE_GUARDIAN[1].NOM_GUAR_STATE, row.NOMINEE_GUARDIAN[1].NOM_GUAR_COUNTRY, row.NOMINEE_GUARDIAN[1].NOM_GUAR_PIN, row.NOMINEE_GUARDIAN[1].NOM_GUAR_RES_NO, row.NOMINEE_GUARDIAN[1].NOM_GUAR_MOBILE_NO, row.NOMINEE_GUARDIAN[1].NOM_GUAR_EMAIL_ID, row.NOMINEE_GUARDIAN[1].NOMINEE_UID, row.NOMINEE_GUARDIAN[1].NOMINEE_SHARE, Getrelationship(row.NOMINEE_GUARDIAN[1].NOM_GUAR_RELATIONSHIP.ToUpper()), ff.FORM.CODE.Trim(), row.NOMINEE_GUARDIAN[1].NOM_GUAR_PAN_AADHAAR);
                                 ExecuteSql("commit");
                             }
-                            if (samname.NOMINEE_GUARDIAN != null && samname.NOMINEE_GUARDIAN.Count() > 2 && samname.NOMINEE_GUARDIAN[2].NOM_GUAR_INDICATOR == "N")
+                            if (row.NOMINEE_GUARDIAN != null && row.NOMINEE_GUARDIAN.Count() > 2 && row.NOMINEE_GUARDIAN[2].NOM_GUAR_INDICATOR == "N")
                             {
-                                if (samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR != null && samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR.Length <= 10)
+                                if (row.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR != null && row.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR.Length <= 10)
                                 {
                                     insp = " NOMPANNO_3 = :17,";
                                 }
@@ -566,40 +566,40 @@ namespace OBREREX
                                 {
                                     insp = string.Empty; // the Aadhaar number goes to NMUIDNO_3 from NOMINEE_UID
                                 }
-                                ExecuteSql(@"update master_data set  NDOB_3 = TO_DATE(:1,'dd/MM/yyyy'), NNAME_3 = :2, NADD1_3 = :3, NADD2_3 = :4, NADD3_3 = :5, NADD4_3 = :6, NSTATE_3 = :7, NCOUNTRY_3 = :8, NPINCODE_3 = :9, NOMPHNO_3 = :10, NOMMOBNO_3 = :11, NOMEMAILID_3 = :12, NMUIDNO_3 = :13, SHAREPERCENT_3 = :14," + insp + " RELATIONSHIP_3 = :15 where app_no=:16", samname.NOMINEE_GUARDIAN[2].NOM_GUAR_DOB, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_NAME, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR1, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR2, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR3, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_CITY, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_STATE, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_COUNTRY, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PIN, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_RES_NO, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_MOBILE_NO, samname.NOMINEE_GUARDIAN[2].NOM_GUAR_EMAIL_ID, samname.NOMINEE_GUARDIAN[2].NOMINEE_UID, samname.NOMINEE_GUARDIAN[2].NOMINEE_SHARE, Getrelationship(samname.NOMINEE_GUARDIAN[2].NOM_GUAR_RELATIONSHIP.ToUpper()), ff.FORM.CODE.Trim(), samname.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR);
+                                ExecuteSql(@"update master_data set  NDOB_3 = TO_DATE(:1,'dd/MM/yyyy'), NNAME_3 = :2, NADD1_3 = :3, NADD2_3 = :4, NADD3_3 = :5, NADD4_3 = :6, NSTATE_3 = :7, NCOUNTRY_3 = :8, NPINCODE_3 = :9, NOMPHNO_3 = :10, NOMMOBNO_3 = :11, NOMEMAILID_3 = :12, NMUIDNO_3 = :13, SHAREPERCENT_3 = :14," + insp + " RELATIONSHIP_3 = :15 where app_no=:16", row.NOMINEE_GUARDIAN[2].NOM_GUAR_DOB, row.NOMINEE_GUARDIAN[2].NOM_GUAR_NAME, row.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR1, row.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR2, row.NOMINEE_GUARDIAN[2].NOM_GUAR_ADDR3, row.NOMINEE_GUARDIAN[2].NOM_GUAR_CITY, row.NOMINEE_GUARDIAN[2].NOM_GUAR_STATE, row.NOMINEE_GUARDIAN[2].NOM_GUAR_COUNTRY, row.NOMINEE_GUARDIAN[2].NOM_GUAR_PIN, row.NOMINEE_GUARDIAN[2].NOM_GUAR_RES_NO, row.NOMINEE_GUARDIAN[2].NOM_GUAR_MOBILE_NO, row.NOMINEE_GUARDIAN[2].NOM_GUAR_EMAIL_ID, row.NOMINEE_GUARDIAN[2].NOMINEE_UID, row.NOMINEE_GUARDIAN[2].NOMINEE_SHARE, Getrelationship(row.NOMINEE_GUARDIAN[2].NOM_GUAR_RELATIONSHIP.ToUpper()), ff.FORM.CODE.Trim(), row.NOMINEE_GUARDIAN[2].NOM_GUAR_PAN_AADHAAR);
                                 ExecuteSql("commit");
                             }
                         }
                         //individual
-                        CLIENTDATAFORMROWINDIVIDUALKYC abc = samname.INDIVIDUAL.KYC;
-                        ExecuteSql("update master_data set  APP_SPOUSE_FATHER_FLAG = decode(:1,'01','Father','Spouse'), GENDER = :2, MARID_STATUS = decode(:3,'01','M','S'), DOB = TO_DATE(:4,'dd/MM/yyyy'), NATIONALITY = :5, NATIONALITY_OTHER = :6, RESI_STATUS = :7, UIDNO = :8, PROOF_ID = :9, PROOF_ID_OTHER = :10, OCC_CODE = :11, NRI_ID = :12, APP_MOTHER_FNAME = :13, FATHER = :14, app_spouse_prefix = :15, APP_MAIDEN_FNAME = :16, APP_MAIDEN_PREFIX = :17, APPNAMEPREFIX = :18, APP_MOTHER_PREFIX = 'MRS'  where app_no=:19", abc.FATHER_SPOUSE_FLAG, abc.GENDER, abc.MARITAL_STATUS, abc.DOB, abc.NATIONALITY, abc.NATIONALITY_OTHER, abc.RESIDENTIAL_STATUS, abc.ADHAR_NO, abc.ID_PROOF, abc.ID_PROOF_OTHER, abc.OCCUPATION, abc.NRI_PROOF_CODE, abc.MOTHER_NAME.Trim(), abc.FATHER_OR_HUSBAND_NAME.Trim(), abc.FATHER_SPOUSE_PREFIX.Trim(), abc.MAIDEN_NAME_NAME.Trim(), abc.MAIDEN_NAME_PREFIX.Trim(), abc.APPLICANT_NAME_PREFIX.Trim(), ff.FORM.CODE.Trim());
+                        CLIENTDATAFORMROWINDIVIDUALKYC individual = row.INDIVIDUAL.KYC;
+                        ExecuteSql("update master_data set  APP_SPOUSE_FATHER_FLAG = decode(:1,'01','Father','Spouse'), GENDER = :2, MARID_STATUS = decode(:3,'01','M','S'), DOB = TO_DATE(:4,'dd/MM/yyyy'), NATIONALITY = :5, NATIONALITY_OTHER = :6, RESI_STATUS = :7, UIDNO = :8, PROOF_ID = :9, PROOF_ID_OTHER = :10, OCC_CODE = :11, NRI_ID = :12, APP_MOTHER_FNAME = :13, FATHER = :14, app_spouse_prefix = :15, APP_MAIDEN_FNAME = :16, APP_MAIDEN_PREFIX = :17, APPNAMEPREFIX = :18, APP_MOTHER_PREFIX = 'MRS'  where app_no=:19", individual.FATHER_SPOUSE_FLAG, individual.GENDER, individual.MARITAL_STATUS, individual.DOB, individual.NATIONALITY, individual.NATIONALITY_OTHER, individual.RESIDENTIAL_STATUS, individual.ADHAR_NO, individual.ID_PROOF, individual.ID_PROOF_OTHER, individual.OCCUPATION, individual.NRI_PROOF_CODE, individual.MOTHER_NAME.Trim(), individual.FATHER_OR_HUSBAND_NAME.Trim(), individual.FATHER_SPOUSE_PREFIX.Trim(), individual.MAIDEN_NAME_NAME.Trim(), individual.MAIDEN_NAME_PREFIX.Trim(), individual.APPLICANT_NAME_PREFIX.Trim(), ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
                         if (SEG == "N")
                         {
-                            if (samname.PRIMARYINFO.AC_TYPE == "3")// CDSL
+                            if (row.PRIMARYINFO.AC_TYPE == "3")// CDSL
                             {
                                 segments[13] = 'Y';
                             }
-                            else if (samname.PRIMARYINFO.AC_TYPE == "5")
+                            else if (row.PRIMARYINFO.AC_TYPE == "5")
                             {
                                 segments[14] = 'Y';
                             }
-                            foreach (CLIENTDATAFORMROWTRADINGROWSEGMENT temd in samname.TRADING.SEGMENT)
+                            foreach (CLIENTDATAFORMROWTRADINGROWSEGMENT segment in row.TRADING.SEGMENT)
                             {
-                                if (temd.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "EQUITY CASH")
+                                if (segment.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "EQUITY CASH")
                                 {
                                     segments[0] = 'Y';
                                     segments[2] = 'Y';
                                     bsegments[0] = 'Y';
                                 }
-                                if (temd.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "DERIVATIVES")
+                                if (segment.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "DERIVATIVES")
                                 {
 
                                     segments[1] = 'Y';
                                     segments[3] = 'Y';
                                     bsegments[0] = 'Y';
                                 }
-                                if (temd.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "CURRENCY")
+                                if (segment.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "CURRENCY")
                                 {
 
                                     segments[5] = 'Y';
@@ -607,7 +607,7 @@ namespace OBREREX
                                     segments[18] = 'Y';
                                     bsegments[1] = 'Y';
                                 }
-                                if (temd.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "COMMODITY")
+                                if (segment.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "COMMODITY")
                                 {
                                     segments[8] = 'Y';
                                     segments[9] = 'Y';
@@ -617,23 +617,23 @@ namespace OBREREX
                         }
                         else
                         {
-                            if (samname.PRIMARYINFO.AC_TYPE == "3")
+                            if (row.PRIMARYINFO.AC_TYPE == "3")
                             {
                                 if (SEG.Contains("CDSL"))
                                 {
                                     segments[13] = 'Y';
                                 }
                             }
-                            else if (samname.PRIMARYINFO.AC_TYPE == "5")
+                            else if (row.PRIMARYINFO.AC_TYPE == "5")
                             {
                                 if (SEG.Contains("NSDL"))
                                 {
                                     segments[14] = 'Y';
                                 }
                             }
-                            foreach (CLIENTDATAFORMROWTRADINGROWSEGMENT temd in samname.TRADING.SEGMENT)
+                            foreach (CLIENTDATAFORMROWTRADINGROWSEGMENT segment in row.TRADING.SEGMENT)
                             {
-                                if (temd.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "EQUITY CASH")
+                                if (segment.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "EQUITY CASH")
                                 {
                                     if (SEG.Contains("NSEEQ"))
                                     {
@@ -649,7 +649,7 @@ namespace OBREREX
                                     }
                                     bsegments[0] = 'Y';
                                 }
-                                if (temd.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "EQUITY DERIVATIVE")
+                                if (segment.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "EQUITY DERIVATIVE")
                                 {
                                     if (SEG.Contains("NSEFO"))
                                     {
@@ -665,7 +665,7 @@ namespace OBREREX
                                     }
                                     bsegments[0] = 'Y';
                                 }
-                                if (temd.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "CURRENCY")
+                                if (segment.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "CURRENCY")
                                 {
                                     if (SEG.Contains("NSECD"))
                                     {
@@ -685,7 +685,7 @@ namespace OBREREX
                                     }
                                     bsegments[1] = 'Y';
                                 }
-                                if (temd.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "COMMODITY")
+                                if (segment.SEGMENT_ACTIVATED.TrimStart().TrimEnd() == "COMMODITY")
                                 {
                                     if (SEG.Contains("NCDEX"))
                                     {
@@ -714,7 +714,7 @@ namespace OBREREX
                         }
                         ExecuteSql("update master_data set ckyc_confirm='Y' ,no_of_doc='2',onlineformflag='Y', segments='" + new string(segments) + "', back_off_trf='" + new string(bsegments) + "' where app_no=:1", ff.FORM.CODE.Trim());
                         ExecuteSql("commit");
-                        foreach (CLIENTDATAFORMROWTRADINGROWBROKDETAIL broker in samname.TRADING.BROK_DETAILS)
+                        foreach (CLIENTDATAFORMROWTRADINGROWBROKDETAIL broker in row.TRADING.BROK_DETAILS)
                         {
                             if (brokdiction.ContainsKey(broker.EXCHCODE))
                             {
@@ -732,7 +732,7 @@ namespace OBREREX
                             else
                             {
                                 Brok br = new Brok();
-                                br.code = yyy.CLIENT_CODE.Trim() + ff.FORM.CODE.Trim();
+                                br.code = tradingmain.CLIENT_CODE.Trim() + ff.FORM.CODE.Trim();
                                 br.segment = broker.EXCHCODE;
                                 br.Date = DateTime.Now.ToString("dd-MMM-yyyy");
                                 if (broker.GROUPCODE.TrimStart().TrimEnd() == "Delivery" || broker.GROUPCODE.TrimStart().TrimEnd() == "Option")
@@ -774,7 +774,7 @@ namespace OBREREX
                             ExecuteSql("commit");
                         }
                         ExecuteSql("commit");
-                        pan = xxx.PAN.TrimStart().TrimEnd();
+                        pan = kyc.PAN.TrimStart().TrimEnd();
                     }
                 }
                 reader.Close();
@@ -838,9 +838,9 @@ namespace OBREREX
                 if (readers.CanRead)
                 {
                     ffs = (CAZDOC.CLIENTDATA)serializers.Deserialize(readers);
-                    foreach (CLIENTDATAFORMRow saad in ffs.FORM.DOCUMENTS)
+                    foreach (CLIENTDATAFORMRow document in ffs.FORM.DOCUMENTS)
                     {
-                        if (!Path.GetFullPath(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + saad.DOCUMENTTYPE).StartsWith(Path.GetFullPath(_Pathdoc) + "\\"))
+                        if (!Path.GetFullPath(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + document.DOCUMENTTYPE).StartsWith(Path.GetFullPath(_Pathdoc) + "\\"))
                         {
                             throw new Exception("Document path outside " + _Pathdoc);
                         }
@@ -849,16 +849,16 @@ namespace OBREREX
                             Directory.CreateDirectory(_Pathdoc + "\\" + ffs.FORM.CODE.ToString());
 
                         }
-                        byte[] bt = Convert.FromBase64String(saad.DOCUMENTIMAGES);
-                        if (saad.DOCUMENT == "PDF")
+                        byte[] bt = Convert.FromBase64String(document.DOCUMENTIMAGES);
+                        if (document.DOCUMENT == "PDF")
                         {
-                            File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + saad.DOCUMENTTYPE, bt);
+                            File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + document.DOCUMENTTYPE, bt);
                             if (DOCS.ContainsKey("-EQ-"))
                             {
                                 string docid = DOCS["-EQ-"].ToString();
                                 if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid=:2", ffs.FORM.CODE, docid))
                                 {
-                                    upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,CKYC_UPLOAD,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,'N',:BlobParameter)", bt, ffs.FORM.CODE, docid, saad.DOCUMENTTYPE + ".pdf");
+                                    upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,CKYC_UPLOAD,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,'N',:BlobParameter)", bt, ffs.FORM.CODE, docid, document.DOCUMENTTYPE + ".pdf");
                                 }
                                 else
                                 {
@@ -868,17 +868,17 @@ namespace OBREREX
                         }
                         else
                         {
-                            if (saad.DOCUMENTTYPE.ToUpper() == "AADHAAR CARD")
+                            if (document.DOCUMENTTYPE.ToUpper() == "AADHAAR CARD")
                             {
-                                if (DOCS.ContainsKey(saad.DOCUMENTTYPE.ToUpper()))
+                                if (DOCS.ContainsKey(document.DOCUMENTTYPE.ToUpper()))
                                 {
                                     aadhar_count = aadhar_count + 1;
                                     if (aadhar_count == 2)
                                     {
-                                        File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + saad.DOCUMENTTYPE + "_back.jpeg", bt);
+                                        File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + document.DOCUMENTTYPE + "_back.jpeg", bt);
                                         if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid='98'", ffs.FORM.CODE))
                                         {
-                                            upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,CKYC_UPLOAD,docdata) values(:1,'98','" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:2,:2,'N',:BlobParameter)", bt, ffs.FORM.CODE, saad.DOCUMENTTYPE + "_back.jpeg");
+                                            upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,CKYC_UPLOAD,docdata) values(:1,'98','" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:2,:2,'N',:BlobParameter)", bt, ffs.FORM.CODE, document.DOCUMENTTYPE + "_back.jpeg");
                                         }
                                         else
                                         {
@@ -888,11 +888,11 @@ namespace OBREREX
                                     }
                                     else if (aadhar_count == 1)
                                     {
-                                        string docid = DOCS[saad.DOCUMENTTYPE.ToUpper()].ToString();
-                                        File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + saad.DOCUMENTTYPE + ".jpeg", bt);
+                                        string docid = DOCS[document.DOCUMENTTYPE.ToUpper()].ToString();
+                                        File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + document.DOCUMENTTYPE + ".jpeg", bt);
                                         if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid=:2", ffs.FORM.CODE, docid))
                                         {
-                                            upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,:BlobParameter)", bt, ffs.FORM.CODE, docid, saad.DOCUMENTTYPE + ".jpeg");
+                                            upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,:BlobParameter)", bt, ffs.FORM.CODE, docid, document.DOCUMENTTYPE + ".jpeg");
                                         }
                                         else
                                         {
@@ -903,13 +903,13 @@ namespace OBREREX
                             }
                             else
                             {
-                                File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + saad.DOCUMENTTYPE + ".jpeg", bt);
-                                if (DOCS.ContainsKey(saad.DOCUMENTTYPE.ToUpper()))
+                                File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + document.DOCUMENTTYPE + ".jpeg", bt);
+                                if (DOCS.ContainsKey(document.DOCUMENTTYPE.ToUpper()))
                                 {
-                                    string docid = DOCS[saad.DOCUMENTTYPE.ToUpper()].ToString();
+                                    string docid = DOCS[document.DOCUMENTTYPE.ToUpper()].ToString();
                                     if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid=:2", ffs.FORM.CODE, docid))
                                     {
-                                        upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,:BlobParameter)", bt, ffs.FORM.CODE, docid, saad.DOCUMENTTYPE + ".jpeg");
+                                        upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,:BlobParameter)", bt, ffs.FORM.CODE, docid, document.DOCUMENTTYPE + ".jpeg");
                                     }
                                     else
                                     {

@@ -108,8 +108,7 @@ namespace OBREREX
             }
             DOCS = new Dictionary<String, String>();
             DOCS.Clear();
-            string[] dl_doc = ConfigurationManager.AppSettings["DOC"].ToString().Split('#');
-            foreach (string dis in dl_doc)
+            foreach (string dis in ConfigurationManager.AppSettings["DOC"].Split('#'))
             {
                 DOCS.Add(dis.Split('~')[1].ToUpper(), dis.Split('~')[0].ToUpper());
             }
@@ -119,7 +118,7 @@ namespace OBREREX
             string relation = "OTHERS";
             if (ngrelation1.ContainsKey(rel))
             {
-                relation = ngrelation1[rel].ToString();
+                relation = ngrelation1[rel];
             }
             return relation;
         }
@@ -425,7 +424,6 @@ namespace OBREREX
             CLIENTDATA ff;
             char[] segments = "NNNNNNNNNNNNNNNNNNNNNNNNN".ToCharArray();
             char[] bsegments = "NNNNNNNNN".ToCharArray();
-            string rettest = string.Empty;
             String pan = string.Empty;
             Stream reader = null;
             Dictionary<string, Brok> brokdiction = new Dictionary<string, Brok>();
@@ -501,15 +499,13 @@ namespace OBREREX
                         }
                         else if (row.PRIMARYINFO.AC_TYPE != null && row.PRIMARYINFO.AC_TYPE == "3") // CDSL
                         {
-                            string ssg = @"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2 where app_no=:3";
                             segments[13] = 'Y';
-                            ExecuteSql(ssg, cdsldpid, cdsldpname, ff.FORM.CODE.Trim());
+                            ExecuteSql(@"update master_data set  CDSL_DPID = :1, CDSL_DPNAME = :2 where app_no=:3", cdsldpid, cdsldpname, ff.FORM.CODE.Trim());
                         }
                         else if (row.PRIMARYINFO.AC_TYPE == "5") // NSDL
                         {
-                            string ssg = @"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2 where app_no=:3";
                             segments[14] = 'Y';
-                            ExecuteSql(ssg, nsdldpid, nsdldpname, ff.FORM.CODE.Trim());
+                            ExecuteSql(@"update master_data set  NSDL_DPID = :1, NSDL_DPNAME = :2 where app_no=:3", nsdldpid, nsdldpname, ff.FORM.CODE.Trim());
                         }
                         if (row.TRADING.DP_DETAILS != null && row.TRADING.DP_DETAILS.Count() > 1)
                         {
@@ -789,11 +785,10 @@ namespace OBREREX
         }
         public static string insertjson(string vFile)
         {
-            string rettest = string.Empty;
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(vFile);
             JsonConvert.DeserializeObject(JsonConvert.SerializeXmlNode(doc));
-            return rettest;
+            return string.Empty;
         }
         public static void upimage(string stmt, byte[] bt, params string[] values)
         {
@@ -855,7 +850,7 @@ namespace OBREREX
                             File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + document.DOCUMENTTYPE, bt);
                             if (DOCS.ContainsKey("-EQ-"))
                             {
-                                string docid = DOCS["-EQ-"].ToString();
+                                string docid = DOCS["-EQ-"];
                                 if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid=:2", ffs.FORM.CODE, docid))
                                 {
                                     upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,CKYC_UPLOAD,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,'N',:BlobParameter)", bt, ffs.FORM.CODE, docid, document.DOCUMENTTYPE + ".pdf");
@@ -888,7 +883,7 @@ namespace OBREREX
                                     }
                                     else if (aadhar_count == 1)
                                     {
-                                        string docid = DOCS[document.DOCUMENTTYPE.ToUpper()].ToString();
+                                        string docid = DOCS[document.DOCUMENTTYPE.ToUpper()];
                                         File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + document.DOCUMENTTYPE + ".jpeg", bt);
                                         if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid=:2", ffs.FORM.CODE, docid))
                                         {
@@ -906,7 +901,7 @@ namespace OBREREX
                                 File.WriteAllBytes(_Pathdoc + "\\" + ffs.FORM.CODE.ToString() + "\\" + document.DOCUMENTTYPE + ".jpeg", bt);
                                 if (DOCS.ContainsKey(document.DOCUMENTTYPE.ToUpper()))
                                 {
-                                    string docid = DOCS[document.DOCUMENTTYPE.ToUpper()].ToString();
+                                    string docid = DOCS[document.DOCUMENTTYPE.ToUpper()];
                                     if (!Exists("select appno data from ckyc_docmaster where appno=:1 and docid=:2", ffs.FORM.CODE, docid))
                                     {
                                         upimage("insert into ckyc_docmaster(appno, docid, recv_date , manual_recv, filename_original, filename,docdata) values(:1,:2,'" + DateTime.Now.ToString("dd-MMM-yyyy") + "','N',:3,:3,:BlobParameter)", bt, ffs.FORM.CODE, docid, document.DOCUMENTTYPE + ".jpeg");

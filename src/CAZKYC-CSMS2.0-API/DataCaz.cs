@@ -934,7 +934,7 @@ namespace OBREREX
             {
                 return null;
             }
-            if (encryptionoption.Equals("0"))
+            if (encryptionoption.Equals(Constants.strAESEncryption))
             {
                 try
                 {
@@ -953,12 +953,12 @@ namespace OBREREX
                     return null;
                 }
             }
-            else if (encryptionoption.Equals("1"))
+            else if (encryptionoption.Equals(Constants.strBase64Encryption))
             {
                 byte[] tempByteArray = Convert.FromBase64String(aBuffer);
                 returnstr = new ASCIIEncoding().GetString(tempByteArray, 0, tempByteArray.Length);
             }
-            else if (encryptionoption.Equals("2"))
+            else if (encryptionoption.Equals(Constants.strWithoutEncryption))
             {
                 returnstr = aBuffer;
             }
